@@ -14,7 +14,6 @@ using System.Net.Sockets;   //IPEndPoint . TcpClient
 
 using System.Reflection;
 
-using CRC32_C;
 namespace CONFIGURATION
 {
     public partial class CFG_Form : Form
