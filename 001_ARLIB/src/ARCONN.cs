@@ -2486,7 +2486,7 @@ namespace ARLIB
 
                 // Each received packet goes straight to a numbered temporary file, not kept in
                 // memory.
-                subfc.SaveBinaryTmpFile(buf, buf.Length, FileName, nowpktcnt++);
+                subfc.SaveBinaryTmpFile(buf, packet_recvlen, FileName, nowpktcnt++);
             }
             else
             {
