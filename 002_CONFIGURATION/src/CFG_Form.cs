@@ -214,8 +214,8 @@ namespace CONFIGURATION
             DAQ_tabPg.Parent = tabControl1;
             SD_tabPg.Parent = tabControl1;
             DL_tabPg.Parent = null;
-            tabControl1.TabPages[0] = DAQ_tabPg;
-            tabControl1.TabPages[1] = SD_tabPg;
+            if (tabControl1.TabPages[0] != DAQ_tabPg) tabControl1.TabPages[0] = DAQ_tabPg;
+            if (tabControl1.TabPages[1] != SD_tabPg) tabControl1.TabPages[1] = SD_tabPg;
 
             Conn_BTN.Enabled = true;
             DisConn_BTN.Enabled = false;
@@ -543,8 +543,8 @@ namespace CONFIGURATION
             DAQ_tabPg.Parent = tabControl1;
             SD_tabPg.Parent = tabControl1;
             DL_tabPg.Parent = null;
-            tabControl1.TabPages[0] = DAQ_tabPg;
-            tabControl1.TabPages[1] = SD_tabPg;
+            if (tabControl1.TabPages[0] != DAQ_tabPg) tabControl1.TabPages[0] = DAQ_tabPg;
+            if (tabControl1.TabPages[1] != SD_tabPg) tabControl1.TabPages[1] = SD_tabPg;
 
             Conn_BTN.Enabled = true;
             DisConn_BTN.Enabled = false;
@@ -892,9 +892,9 @@ namespace CONFIGURATION
                 DAQ_tabPg.Parent = tabControl1;
                 SD_tabPg.Parent = tabControl1;
                 DL_tabPg.Parent = tabControl1;
-                tabControl1.TabPages[0] = DAQ_tabPg;
-                tabControl1.TabPages[1] = SD_tabPg;
-                tabControl1.TabPages[2] = DL_tabPg;
+                if (tabControl1.TabPages[0] != DAQ_tabPg) tabControl1.TabPages[0] = DAQ_tabPg;
+                if (tabControl1.TabPages[1] != SD_tabPg) tabControl1.TabPages[1] = SD_tabPg;
+                if (tabControl1.TabPages[2] != DL_tabPg) tabControl1.TabPages[2] = DL_tabPg;
                 SD.Status = true;
             }
             else
