@@ -11,7 +11,7 @@ namespace Tests
         // Two frames of raw samples, channels 1-4; a 2-channel recording uses the first two.
         private static readonly ushort[][] Raw = { new ushort[] { 10000, 3, 2000, 65535 }, new ushort[] { 1100, 4100, 100, 32768 } };
 
-        private static byte[] Recording(int layout, int chans)
+        internal static byte[] Recording(int layout, int chans)
         {
             byte[] head;
             if (layout == 1)

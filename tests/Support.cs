@@ -1,0 +1,124 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+// The logger stand-in listens on fixed ports, so no two tests run at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>
+    /// Drives a form as a user would, through its own private handlers and fields, and answers the
+    /// modal boxes it opens: message boxes get the next queued answer (Yes/OK when none is queued)
+    /// and their texts are kept; file dialogs are accepted with the file name set beforehand; the
+    /// folder browser is accepted with its preset folder; OnDialog handles any other modal form.
+    /// </summary>
+    public class Driver : IDisposable
+    {
+        public readonly List<string> Messages = new List<string>();
+        public readonly Queue<DialogResult> Answers = new Queue<DialogResult>();
+        // Called for any other modal form, such as the Search Tool's network settings dialog.
+        public Action<Form> OnDialog;
+        private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+
+        public Driver()
+        {
+            timer.Interval = 50;
+            timer.Tick += (s, e) => Answer();
+            timer.Start();
+        }
+
+        public static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+        }
+
+        public static void Click(object form, string handler)
+        {
+            Call(form, handler, null, EventArgs.Empty);
+        }
+
+        public static T Get<T>(object target, string field)
+        {
+            return (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(target);
+        }
+
+        public static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(target, value);
+        }
+
+        /// <summary>Runs the message loop until the condition holds; fails after the timeout.</summary>
+        public static void Pump(Func<bool> until, int timeoutMs)
+        {
+            int end = Environment.TickCount + timeoutMs;
+            while (!until())
+            {
+                Assert.True(Environment.TickCount < end, "timed out");
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        public static void Pump(int ms)
+        {
+            int end = Environment.TickCount + ms;
+            while (Environment.TickCount < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        private void Answer()
+        {
+            foreach (Form f in new ArrayList(Application.OpenForms))
+            {
+                FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                if (text != null)
+                {
+                    Messages.Add((string)text.GetValue(f));
+                    f.DialogResult = Answers.Count > 0 ? Answers.Dequeue() : DialogResult.Yes;
+                }
+                else if (f.Text == "Browse For Folder")
+                {
+                    f.DialogResult = DialogResult.OK;
+                }
+                else if (f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm")
+                {
+                    PressAccept(f);
+                }
+                else if (f.Modal && OnDialog != null)
+                {
+                    OnDialog(f);
+                }
+            }
+        }
+
+        private static bool PressAccept(Control c)
+        {
+            foreach (Control x in c.Controls)
+            {
+                if (x is Button && (x.Text == "Save" || x.Text == "Open"))
+                {
+                    ((Button)x).PerformClick();
+                    return true;
+                }
+                if (PressAccept(x))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        public void Dispose()
+        {
+            timer.Dispose();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+#!/usr/bin/env bash
+# Builds and runs every test: first those that need no network of their own, then (as root) the
+# Search Tool's tests that broadcast, inside the namespaces of stubs/netns/net.sh.
+set -eu
+cd "$(dirname "$0")/.."
+export MONO_IOMAP=all
+xvfb-run -a dotnet test Tools.sln --filter "Category!=Netns"
+trap 'stubs/netns/net.sh down' EXIT
+stubs/netns/net.sh up 2
+stubs/netns/net.sh run xvfb-run -a env MONO_IOMAP=all dotnet test tests/Tests.csproj --no-build --filter "Category=Netns"
