@@ -243,7 +243,7 @@ namespace CONFIGURATION
                 {
                     ret = CheckSCHInterval(SCHTime[0], SCHCurr);
                 }
-                else if (DateTime.Compare(SCHCurr.StartTime, SCHTime[MaxCount].StartTime) < 0)
+                else if (DateTime.Compare(SCHCurr.StartTime, SCHTime[MaxCount].StartTime) > 0)
                 {
                     ret = CheckSCHInterval(SCHCurr, SCHTime[MaxCount - 1]);
                 }
