@@ -306,7 +306,7 @@ namespace CONFIGURATION
             System.Diagnostics.Process myprocess = new System.Diagnostics.Process();
             try
             {
-                myprocess.StartInfo.FileName = Application.StartupPath + "\\Search_Tool.exe";
+                myprocess.StartInfo.FileName = Path.Combine(Application.StartupPath, "Search_Tool.exe");
                 myprocess.Start();
 
                 // Close releases the process handle only; the started tool keeps running.

@@ -924,7 +924,7 @@ namespace UDP_SEARCH
             System.Diagnostics.Process cmd = new System.Diagnostics.Process();
             try
             {
-                cmd.StartInfo.FileName = Application.StartupPath + @"\ConFiguration_Tool.exe";
+                cmd.StartInfo.FileName = System.IO.Path.Combine(Application.StartupPath, "ConFiguration_Tool.exe");
                 IPAddress cfgAddr;
                 if (IPAddress.TryParse(UdpModule[USearch_DGV.CurrentRow.Index].str_ipaddr, out cfgAddr)
                     && cfgAddr.AddressFamily == AddressFamily.InterNetwork)
