@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -24,6 +26,18 @@ namespace Tests
         // Called for any other modal form, such as the Search Tool's network settings dialog.
         public Action<Form> OnDialog;
         private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+
+        /// <summary>The program's folder: where ARLIB writes and the tools' files sit.</summary>
+        public static readonly string ProgramFolder;
+
+        // A program's base folder ends with a separator, which ARLIB relies on when it appends
+        // names to it; xunit's test domain has none, so it is added here, once.
+        static Driver()
+        {
+            AppDomainSetup setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AppDomain.CurrentDomain);
+            setup.ApplicationBase = setup.ApplicationBase.TrimEnd('/') + "/";
+            ProgramFolder = AppDomain.CurrentDomain.BaseDirectory;
+        }
 
         public Driver()
         {
@@ -62,6 +76,58 @@ namespace Tests
                 Application.DoEvents();
                 Thread.Sleep(20);
             }
+        }
+
+        /// <summary>
+        /// Under dotnet test the program folder (Application.StartupPath) is the test host's, while
+        /// ARLIB writes to and the tools sit in the test's own folder; this links the named entry of
+        /// the test's folder into the program folder until disposed.
+        /// </summary>
+        public static IDisposable LinkIntoProgramFolder(string name)
+        {
+            string link = Path.Combine(Application.StartupPath, name);
+            Run("ln", "-sfn", Path.Combine(ProgramFolder, name), link);
+            return new Unlink(link);
+        }
+
+        private class Unlink : IDisposable
+        {
+            private readonly string link;
+
+            public Unlink(string link)
+            {
+                this.link = link;
+            }
+
+            public void Dispose()
+            {
+                Run("rm", "-f", link);
+            }
+        }
+
+        private static void Run(string file, params string[] args)
+        {
+            Process.Start(new ProcessStartInfo(file, "\"" + string.Join("\" \"", args) + "\"") { UseShellExecute = false }).WaitForExit();
+        }
+
+        // The id of a process whose command line holds the text, or 0.
+        public static int Started(string text)
+        {
+            foreach (string d in Directory.GetDirectories("/proc"))
+            {
+                int pid;
+                try
+                {
+                    if (int.TryParse(Path.GetFileName(d), out pid) && File.ReadAllText(d + "/cmdline").Contains(text))
+                    {
+                        return pid;
+                    }
+                }
+                catch (IOException)
+                {
+                }
+            }
+            return 0;
         }
 
         public static void Pump(int ms)
