@@ -102,47 +102,20 @@ namespace Tests
             Assert.Null(ARCONN.AR_Connection_Create(null));
         }
 
-        // A listener that answers every header with its Type and "unsupported command".
+        // A listener that answers every request with "unsupported command".
         [Fact]
         public void UnsupportedCommandGivesMinusOne()
         {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            byte[] text = Encoding.ASCII.GetBytes("unsupported command"), head = new byte[8];
-            Thread answer = new Thread(() =>
+            byte[] text = Encoding.ASCII.GetBytes("unsupported command");
+            using (FakeLogger fake = new FakeLogger(head => FakeLogger.Reply(BitConverter.ToUInt16(head, 0), head, text)))
             {
-                try
-                {
-                    while (true)
-                    {
-                        using (Socket c = listener.AcceptSocket())
-                        {
-                            while (c.Receive(head) == 8)
-                            {
-                                c.Send(head.Take(4).Concat(BitConverter.GetBytes(text.Length)).Concat(text).ToArray());
-                            }
-                        }
-                    }
-                }
-                catch (Exception)
-                {
-                }
-            });
-            answer.IsBackground = true;
-            answer.Start();
-            try
-            {
-                Socket skt = ARCONN.AR_Connection_Create(Ip, ((IPEndPoint)listener.LocalEndpoint).Port);
+                Socket skt = ARCONN.AR_Connection_Create(Ip, fake.Port);
                 string alias = "none";
                 double temperature = 0;
                 Assert.Equal(-1, ARCONN.AR_Device_GetAlias(skt, ref alias));
                 Assert.Equal(-1, ARCONN.AR_Device_GetTemperature(skt, ref temperature));
                 ARCONN.AR_Connection_Release(skt);
                 Assert.Equal("none", alias);
-            }
-            finally
-            {
-                listener.Stop();
             }
         }
     }

@@ -3,6 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -185,6 +188,58 @@ namespace Tests
         public void Dispose()
         {
             timer.Dispose();
+        }
+    }
+
+    /// <summary>
+    /// A listener on a free 127.0.0.1 port in place of a logger: each 8-byte request header it
+    /// reads gets the reply that the test's function makes of it.
+    /// </summary>
+    public class FakeLogger : IDisposable
+    {
+        private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+
+        public FakeLogger(Func<byte[], byte[]> reply)
+        {
+            listener.Start();
+            Thread serve = new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        using (Socket c = listener.AcceptSocket())
+                        {
+                            byte[] head = new byte[8];
+                            while (c.Receive(head) == 8)
+                            {
+                                c.Send(reply(head));
+                            }
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            });
+            serve.IsBackground = true;
+            serve.Start();
+        }
+
+        public int Port
+        {
+            get { return ((IPEndPoint)listener.LocalEndpoint).Port; }
+        }
+
+        /// <summary>A reply header of the given Type, the request's Index, and the payload.</summary>
+        public static byte[] Reply(ushort type, byte[] head, byte[] payload)
+        {
+            return BitConverter.GetBytes(type).Concat(head.Skip(2).Take(2)).Concat(BitConverter.GetBytes(payload.Length)).Concat(payload).ToArray();
+        }
+
+        public void Dispose()
+        {
+            listener.Stop();
         }
     }
 }
