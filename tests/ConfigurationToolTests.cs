@@ -313,13 +313,14 @@ namespace Tests
         [Fact]
         public void ConvertsAndDeletesCheckedLocalRecordings()
         {
-            File.WriteAllBytes(Path.Combine(local, "LOG", "A.ar"), ARFILETests.Recording(2, 4));
-            File.WriteAllBytes(Path.Combine(local, "LOG", "B.ar"), ARFILETests.Recording(2, 4));
-            File.WriteAllBytes(Path.Combine(local, "C.ar"), ARFILETests.Recording(2, 4));
+            // Upper-case names, as the tool itself writes them, are recordings too.
+            File.WriteAllBytes(Path.Combine(local, "LOG", "A.AR"), ARFILETests.Recording(2, 4));
+            File.WriteAllBytes(Path.Combine(local, "LOG", "B.AR"), ARFILETests.Recording(2, 4));
+            File.WriteAllBytes(Path.Combine(local, "C.AR"), ARFILETests.Recording(2, 4));
             BrowseLocal();
 
             // Files of the chosen folder first, then its sub-folders with their files.
-            Assert.Equal(new[] { "C.ar", "LOG" }, new[] { Tree().Nodes[0].Text, Tree().Nodes[1].Text });
+            Assert.Equal(new[] { "C.AR", "LOG" }, new[] { Tree().Nodes[0].Text, Tree().Nodes[1].Text });
             Assert.Equal(2, Tree().Nodes[1].Nodes.Count);
             Tree().Nodes[1].Checked = true;
             Assert.Equal("2", Control<Label>("SelFileCnt_LB").Text);
@@ -335,7 +336,7 @@ namespace Tests
             Tree().Nodes[0].Checked = true;
             Driver.Click(form, "SDDEL_BTN_Click");
             WaitIdle();
-            Assert.False(File.Exists(Path.Combine(local, "C.ar")));
+            Assert.False(File.Exists(Path.Combine(local, "C.AR")));
             Assert.Equal(2, Directory.GetFiles(Path.Combine(local, "LOG")).Length);
         }
 

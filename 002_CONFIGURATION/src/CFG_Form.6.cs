@@ -366,11 +366,11 @@ namespace CONFIGURATION
             p = pid;
             DirectoryInfo[] dirs = dir.GetDirectories();
 
-            foreach (FileInfo fileinfo in dir.GetFiles("*.ar"))
+            foreach (FileInfo fileinfo in Array.FindAll(dir.GetFiles(), f => f.Name.EndsWith(".ar", StringComparison.OrdinalIgnoreCase)))
             {
                 dtSD.Rows.Add(new Object[] { pid, myid++, fileinfo.Name });
             }
-            foreach (FileInfo fileinfo in dir.GetFiles("*.txt"))
+            foreach (FileInfo fileinfo in Array.FindAll(dir.GetFiles(), f => f.Name.EndsWith(".txt", StringComparison.OrdinalIgnoreCase)))
             {
                 dtSD.Rows.Add(new Object[] { pid, myid++, fileinfo.Name });
             }
@@ -387,7 +387,7 @@ namespace CONFIGURATION
                     // A folder row is added only if it has .ar files or is AR-LOG or STATS. The
                     // walk still recurses into every non-hidden folder, so its files may point to
                     // a parent id with no row.
-                    if (path.GetFiles("*.ar").Length != 0)
+                    if (Array.Exists(path.GetFiles(), f => f.Name.EndsWith(".ar", StringComparison.OrdinalIgnoreCase)))
                     {
                         dtSD.Rows.Add(new Object[] { pid, myid, path.Name });
                     }
