@@ -1,12 +1,13 @@
 #!/usr/bin/env bash
-# Builds the whole solution, every program into bin/, then runs every test on that build: first
-# those that need no network of their own, then (as root) the Search Tool's tests that broadcast,
-# inside the namespaces of stubs/netns/net.sh.
+# Builds the whole solution, every program into bin/, then runs every test on that build on one
+# virtual display: first those that need no network of their own, then (as root) the Search Tool's
+# tests that broadcast, inside the namespaces of stubs/netns/net.sh; they reach the display through
+# its socket file in /tmp, so no second X server has to start inside a namespace.
 set -eu
 cd "$(dirname "$0")/.."
 export MONO_IOMAP=all
-dotnet build Tools.sln
-xvfb-run -a dotnet test Tools.sln --no-build --filter "Category!=Netns"
+[ "${1:-}" = --on-display ] || { dotnet build Tools.sln; exec xvfb-run -a "$0" --on-display; }
+dotnet test Tools.sln --no-build --filter "Category!=Netns"
 trap 'stubs/netns/net.sh down' EXIT
 stubs/netns/net.sh up 2
-stubs/netns/net.sh run xvfb-run -a env MONO_IOMAP=all dotnet test tests/Tests.csproj --no-build --filter "Category=Netns"
+stubs/netns/net.sh run dotnet test tests/Tests.csproj --no-build --filter "Category=Netns"
