@@ -6,7 +6,7 @@
 set -eu
 cd "$(dirname "$0")/.."
 export MONO_IOMAP=all
-[ "${1:-}" = --on-display ] || { dotnet build Tools.sln; exec xvfb-run -a "$0" --on-display; }
+[ "${1:-}" = --on-display ] || { dotnet build Tools.sln; exec xvfb-run -a bash tests/run.sh --on-display; }
 dotnet test Tools.sln --no-build --filter "Category!=Netns"
 trap 'stubs/netns/net.sh down' EXIT
 stubs/netns/net.sh up 2
