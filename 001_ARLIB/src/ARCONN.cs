@@ -152,6 +152,7 @@ namespace ARLIB
                 }
                 catch
                 {
+                    costomTimeOutTcpClient.Close();
                     return false;
                 }
             }
@@ -986,12 +987,13 @@ namespace ARLIB
                 if (skt.Connected)
                 {
                     // A close command is sent and given one second before the socket is shut down.
-                    // A socket that is already disconnected is left as is.
+                    // A socket that is already disconnected is only closed.
                     subfc.CloseConnection(skt);
                     Thread.Sleep(1000);
                     skt.Shutdown(SocketShutdown.Both);
                     skt.Close();
                 }
+                else skt.Close();
             }
         }
         #endregion
@@ -2178,9 +2180,6 @@ namespace ARLIB
             // returns 0 without filling the arrays.
             if (FolderIndexBackUp == -1 && StartIndexBackUp == -1)
             {
-                FolderIndexBackUp = FolderIndex;
-                StartIndexBackUp = StartIndex;
-
                 int retval = subfc.Switch_LWIP_HANDLER(skt, 1) ? 0 : -2;
                 if (retval != 0) return retval;
 
@@ -2189,10 +2188,10 @@ namespace ARLIB
 
                 g_filecnt = count;
 
-                while (!subfc.WaitforFile(skt))
-                {
-                }
+                if (!subfc.WaitforFile(skt)) return -2;
 
+                FolderIndexBackUp = FolderIndex;
+                StartIndexBackUp = StartIndex;
                 return 0;
             }
 
@@ -2388,9 +2387,6 @@ namespace ARLIB
             // 1st check
             if (FolderNameBackUp == "" && FileNameBackUp == "")
             {
-                FolderNameBackUp = FolderName;
-                FileNameBackUp = FileName;
-
                 totalrecvlen = 0;
                 g_dircnt = -1;
                 g_diridx = -1;
@@ -2457,14 +2453,12 @@ namespace ARLIB
                     if (FileName.IndexOf(filenames[g_fileidx], StringComparison.OrdinalIgnoreCase) >= 0)
                         break;
                 }
+                if (g_fileidx == g_filecnt) return -2;
 
                 // Packet Count Request
                 if (!subfc.SetDownloadFile(skt, g_diridx, g_fileidx, FolderName, FileName)) return -2;
-                // WaitforFile returns false after repeated empty replies, so this loop keeps
-                // polling until the device reports ready.
-                while (!subfc.WaitforFile(skt))
-                {
-                }
+                // WaitforFile returns false after repeated empty replies or failed commands.
+                if (!subfc.WaitforFile(skt)) return -2;
 
                 // The packet count from the device is later used as the number of temporary chunks
                 // to join.
@@ -2473,7 +2467,8 @@ namespace ARLIB
                 // launch tcp client for data
                 string ip = ((IPEndPoint)skt.RemoteEndPoint).Address.ToString();
                 // The data stream uses a second connection on port 51123 of the same device. It is
-                // held in the static DataSkt until the next download replaces it.
+                // held in the static DataSkt until the download ends or the next one replaces it.
+                if (DataSkt != null) DataSkt.Close();
                 DataSkt = AR_Connection_Create(ip, 51123);
 
                 // send start packet, 1460
@@ -2487,6 +2482,10 @@ namespace ARLIB
                 // Each received packet goes straight to a numbered temporary file, not kept in
                 // memory.
                 subfc.SaveBinaryTmpFile(buf, packet_recvlen, FileName, nowpktcnt++);
+
+                // Set only now, so a first call that fails above starts over on the next call.
+                FolderNameBackUp = FolderName;
+                FileNameBackUp = FileName;
             }
             else
             {
@@ -2516,7 +2515,7 @@ namespace ARLIB
             totalrecvlen += (uint)packet_recvlen;
             // Progress is whole percent by integer division, for example 1460 received of 2920
             // gives 50. The end-of-download step runs only when it reaches exactly 100.
-            progress = (int)(totalrecvlen * 100 / filesz[g_fileidx]);
+            progress = (int)((ulong)totalrecvlen * 100 / filesz[g_fileidx]);
             DownloadProgress = progress;
 
             // end of file download
@@ -2535,6 +2534,7 @@ namespace ARLIB
 
                 // Combine tmp file
                 subfc.SaveTmpFile2ARFile(SaveFilePath, SaveFileName, FileName, totalpktcnt);
+                DataSkt.Close();
 
                 /////// Initialize values ////////
                 FolderNameBackUp = "";
