@@ -53,7 +53,7 @@ namespace Tests
         [InlineData(2, "20241231", "Threshold Trigger, Sampling Rate(kHZ)=100, Sampling Period(sec.)=5", "Threshold,100,5,0", new[] { 3125, 343, 0, 1281, 625, 31, 20479, 10240 })]
         [InlineData(3, "20250102", "Remote Trigger, Sampling Rate(kHZ)=50, Sampling Period(sec.)=300\r\nDevice Name=DataLogger-00001\r\nIP=192.168.1.10\r\nMAC=00-1A-2B-3C-4D-5E\r\nDevice Alias=Lab"
             + "\r\nCH-1 Sensitivity=100 (unit:mV)\r\nCH-2 Sensitivity=200 (unit:mV)\r\nCH-3 Sensitivity=300 (unit:mV)\r\nCH-4 Sensitivity=400 (unit:mV)\r\nTemperature=25.9\r\nFW version=v105",
-            "Remote,50,300,0", new[] { 3120, 343, 0, 1279, 624, 31, 20446, 10223 })]
+            "Remote,50,300,0", new[] { 3125, 343, 0, 1281, 625, 31, 20479, 10240 })]
         public void ConvertsEachLayoutToTxtAndCsv(int layout, string day, string head, string csvLine, int[] values)
         {
             int chans = values.Length / 2;

@@ -225,6 +225,14 @@ namespace Tests
             Driver.Click(form, "SCHDEL_BTN_Click");
             Assert.Equal(new[] { "08:40", "09:00" }, Schedule().Select(r => r.Substring(0, 5)));
             Assert.Equal(2, ui.Messages.Count(m => m == "It have to be larger than 10 minutes between Schedules !!"));
+
+            // A row moved just past the last entry is checked against the last.
+            SetSchedule("10:00");
+            Driver.Click(form, "SCHADD_BTN_Click");
+            grid.CurrentCell = grid[0, 0];
+            SetSchedule("10:05");
+            Driver.Click(form, "SCHMOD_BTN_Click");
+            Assert.Equal(new[] { "08:40", "09:00", "10:00" }, Schedule().Select(r => r.Substring(0, 5)));
         }
 
         [Fact]
@@ -271,7 +279,13 @@ namespace Tests
 
             BrowseRemote();
             Assert.Equal(new[] { "LOG1(2)", "LOG2(1)" }, Tree().Nodes.Cast<TreeNode>().Select(n => n.Text));
-            Assert.Equal(new[] { "A.ar (3.0KB)", "B.ar (0.0KB)" }, Reload(0).Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.Equal(new[] { "A.ar (3.1KB)", "B.ar (0.0KB)" }, Reload(0).Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+            // A card space query that fails leaves the sizes unknown.
+            logger.Stop();
+            Control<TabControl>("tabControl1").SelectedIndex = 0;
+            Control<TabControl>("tabControl1").SelectedIndex = 1;
+            Assert.Equal("N/A", Control<Label>("Total_LB").Text);
         }
 
         [Fact]

@@ -39,7 +39,7 @@ namespace ARLIB
                 samplingrate = buffer[8] << 8 | buffer[9];
                 samplingtime = buffer[10] << 8 | buffer[11];
                 chans = buffer[12] > 8 ? (buffer[12] >> 4) & 0x0F : buffer[12];
-                fullscale = (int)((buffer[13] << 8 | buffer[14]) / 100.0);
+                fullscale = (buffer[13] << 8 | buffer[14]) / 100.0;
             }
             else
             {

@@ -31,13 +31,15 @@ namespace CONFIGURATION
             sendBuffer[ptr++] = (byte)(ch & 0x00FF);
 
 
-            // Each field is the two-digit local value, so the year goes out as 0 to 99.
-            sendBuffer[ptr + 0] = Convert.ToByte(DateTime.Now.ToString("yy"));
-            sendBuffer[ptr + 1] = Convert.ToByte(DateTime.Now.ToString("MM"));
-            sendBuffer[ptr + 2] = Convert.ToByte(DateTime.Now.ToString("dd"));
-            sendBuffer[ptr + 3] = Convert.ToByte(DateTime.Now.ToString("HH"));
-            sendBuffer[ptr + 4] = Convert.ToByte(DateTime.Now.ToString("mm"));
-            sendBuffer[ptr + 5] = Convert.ToByte(DateTime.Now.ToString("ss"));
+            // Each field is the two-digit local value of one reading of the clock, so the year
+            // goes out as 0 to 99.
+            DateTime now = DateTime.Now;
+            sendBuffer[ptr + 0] = Convert.ToByte(now.ToString("yy"));
+            sendBuffer[ptr + 1] = Convert.ToByte(now.ToString("MM"));
+            sendBuffer[ptr + 2] = Convert.ToByte(now.ToString("dd"));
+            sendBuffer[ptr + 3] = Convert.ToByte(now.ToString("HH"));
+            sendBuffer[ptr + 4] = Convert.ToByte(now.ToString("mm"));
+            sendBuffer[ptr + 5] = Convert.ToByte(now.ToString("ss"));
 
             //CHECK SUM
             for (int i = 0; i < ch - 1; i++)
@@ -48,11 +50,12 @@ namespace CONFIGURATION
             }
             if (!Cmd_send_recv(false, 0xa009, 0, sendBuffer, ch, ref recv, ref recvlen))
             {
+                Switch_LWIP_HANDLER(0);
                 return ret;
             }
 
-            // Success needs a reply containing "command ok" in any case; a send that fails returns
-            // before the handler is switched back with mode 0.
+            // Success needs a reply containing "command ok" in any case; a send that fails switches
+            // the handler back with mode 0 and returns false.
             if (recvlen > 0)
             {
                 if (Encoding.Default.GetString(recv).IndexOf("command ok", StringComparison.InvariantCultureIgnoreCase) != -1)

@@ -159,7 +159,9 @@ namespace CONFIGURATION
             {
                 if (DateTime.Compare(SCHTime[0].StartTime, SCHCurr.StartTime) > 0)
                 {
-                    ret = CheckSCHInterval(SCHTime[0], SCHCurr);
+                    // The last entry is the one before it across midnight.
+                    ret = CheckSCHInterval(SCHTime[0], SCHCurr)
+                        && (SCHCurr.StartTime.AddDays(1) - SCHTime[MaxCount].StartTime).TotalMinutes >= Sch_Gap;
                 }
                 else if (DateTime.Compare(SCHCurr.StartTime, SCHTime[MaxCount].StartTime) > 0)
                 {
@@ -241,11 +243,14 @@ namespace CONFIGURATION
                 }
                 else if (DateTime.Compare(SCHTime[0].StartTime, SCHCurr.StartTime) > 0)
                 {
-                    ret = CheckSCHInterval(SCHTime[0], SCHCurr);
+                    ret = CheckSCHInterval(SCHTime[SelectIdx == 0 ? 1 : 0], SCHCurr);
                 }
                 else if (DateTime.Compare(SCHCurr.StartTime, SCHTime[MaxCount].StartTime) > 0)
                 {
-                    ret = CheckSCHInterval(SCHCurr, SCHTime[MaxCount - 1]);
+                    // The last entry is the neighbour, unless it is the row being edited; the first
+                    // remaining entry is the next one across midnight.
+                    ret = CheckSCHInterval(SCHCurr, SCHTime[SelectIdx == MaxCount ? MaxCount - 1 : MaxCount])
+                        && (SCHTime[SelectIdx == 0 ? 1 : 0].StartTime.AddDays(1) - SCHCurr.StartTime).TotalMinutes >= Sch_Gap;
                 }
                 else
                 {
@@ -368,7 +373,8 @@ namespace CONFIGURATION
                         Set_SCH_DGV(0);
                         SCH_DGV_AscendingSort();
 
-                        SCH_DGV.CurrentCell = SCH_DGV[0, setidx];
+                        // The sort may move the entry, so its row is found again by its time.
+                        SCH_DGV.CurrentCell = SCH_DGV[0, Array.FindIndex(SCHTime, 0, SCH_DGV.Rows.Count, t => t.str_StartTime == strStartTime)];
                     }
                     else
                     {    
@@ -432,7 +438,7 @@ namespace CONFIGURATION
                     Set_SCH_DGV(0);
                     SCH_DGV_AscendingSort();
 
-                    SCH_DGV.CurrentCell = SCH_DGV[0, setidx];
+                    SCH_DGV.CurrentCell = SCH_DGV[0, Array.FindIndex(SCHTime, 0, SCH_DGV.Rows.Count, t => t.str_StartTime == strStartTime)];
                     }
                     else
                     {
@@ -491,6 +497,9 @@ namespace CONFIGURATION
             }
         }
 
+        // One tooltip serves both acquisition fields, so focusing them creates no new one.
+        private readonly ToolTip AcqToolTip = new ToolTip();
+
         private void PUSHACQ_NUMUPDN_Enter(object sender, EventArgs e)
         {
             string strMsg = "";
@@ -504,8 +513,7 @@ namespace CONFIGURATION
             }
             NumericUpDown nud = ((NumericUpDown)(sender));
             int toolTipToDisplayTime = 3000;
-            ToolTip tooltip = new ToolTip();
-            tooltip.Show(strMsg, nud, toolTipToDisplayTime);
+            AcqToolTip.Show(strMsg, nud, toolTipToDisplayTime);
         }
 
         private void SCHACQ_NUMUPDN_KeyPress(object sender, KeyPressEventArgs e)
@@ -533,8 +541,7 @@ namespace CONFIGURATION
             }
             NumericUpDown nud = ((NumericUpDown)(sender));
             int toolTipToDisplayTime = 3000;
-            ToolTip tooltip = new ToolTip();
-            tooltip.Show(strMsg, nud, toolTipToDisplayTime);
+            AcqToolTip.Show(strMsg, nud, toolTipToDisplayTime);
         }
 
         private void SCH_DGV_CurrentCellChanged(object sender, EventArgs e)

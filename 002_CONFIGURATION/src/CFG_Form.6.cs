@@ -231,8 +231,8 @@ namespace CONFIGURATION
                 // difference passes int.MaxValue.
                 int UsedSpace = (int)(TotalSpace - ReamindSpace);
                 // UsedSpace * 100 is done as a long because TotalSpace is cast to long first. For
-                // example, 300 used of 1,200 gives 25. A TotalSpace of zero throws
-                // DivideByZeroException.
+                // example, 300 used of 1,200 gives 25. A card reporting no space is not shown.
+                if (TotalSpace == 0) return;
                 int p = (int)(UsedSpace * 100 / (long)TotalSpace);
 
                 Used_LB.Text = UsedSpace.ToString("0,0") + " (" + p.ToString() + " %)";
@@ -248,13 +248,14 @@ namespace CONFIGURATION
         {
             ARLIB.ARCONN.SdCardInfo info = new ARLIB.ARCONN.SdCardInfo();
             int ret = ARLIB.ARCONN.AR_SdCard_GetSpaceInfo(apisock, ref info);
+            // A failed query or a card reporting no space leaves the labels as they were.
+            if (ret < 0 || info.TotalSpace == 0) return;
 
             int UsedSpace = (int)info.UsedSpace;
             int TotalSpace = (int)info.TotalSpace;
             int FreeSpace = (int)info.FreeSpace;
-            // This multiply is done in int, so it overflows once UsedSpace passes about 21
-            // million. A TotalSpace of zero throws.
-            int p = (int)(UsedSpace * 100) / (int)TotalSpace;
+            // The multiply is done in long, so a large UsedSpace does not overflow.
+            int p = (int)(UsedSpace * 100L / TotalSpace);
 
             Used_LB.Text = UsedSpace.ToString("0,0") + " (" + p.ToString() + " %)";
             Total_LB.Text = TotalSpace.ToString("0,0");
@@ -327,9 +328,8 @@ namespace CONFIGURATION
                     }
                     else
                     {
-                        // Integer division truncates before the value becomes a double, so the
-                        // "#0.0" text always ends in .0. For example, 1,536 bytes shows as 1.0KB.
-                        double filesize = Convert.ToUInt32(DR["My_Size"]) / 1024;
+                        // For example, 1,536 bytes shows as 1.5KB.
+                        double filesize = Convert.ToUInt32(DR["My_Size"]) / 1024.0;
                         // The node name keeps "parentId,myId" so a checked node can be mapped back
                         // to its folder and file entry.
                         tn.Name = DR["P_ID"].ToString() + "," + DR["My_ID"].ToString();
@@ -949,6 +949,7 @@ namespace CONFIGURATION
                         // stays until it finishes.
                         this.SD.GetDriveFileInfoRun = true;
                         this.SD.IsDriveFileRecu = true;
+                        dialog.Dispose();
                     }
                     else
                     {

@@ -149,9 +149,9 @@ namespace CONFIGURATION
 
             foreach (DriveInfo d in DriveInfo.GetDrives())
             {
-                // Only the first letter of the drive name and the combo box text are compared, so
-                // "E:\" matches any entry starting with "E".
-                if (d.Name.Substring(0, 1) == DriveSD_CB.Text.Substring(0, 1))
+                // The drive letter with its colon is compared with the start of the combo box
+                // text, so "E:\" matches an entry starting with "E:" but not "Remote Drive".
+                if (d.Name.Substring(0, 1) + ":" == DriveSD_CB.Text.Substring(0, 2))
                 {
                     // Fixed and network drives with a matching letter are skipped, so only a
                     // removable card is ever formatted here.
@@ -296,15 +296,13 @@ namespace CONFIGURATION
                     AutoDelSD_BTN.Image = Properties.Resources.switch_off2;
             }
 
-            // The return value reflects only this second read. A failed first read is hidden when
-            // this one succeeds.
+            // A failed second read makes the result false; a failed first read stays false.
             if (ARLIB.ARCONN.AR_SdCard_GetPrmFileOverWrite(apisock, ref SD.OverWriteSD_SwitchStatus) < 0)
             {
                 ret = false;
             }
             else
             {
-                ret = true;
                 if (SD.OverWriteSD_SwitchStatus)
                     OverWriteSD_BTN.Image = Properties.Resources.switch_on2;
                 else
@@ -509,6 +507,8 @@ namespace CONFIGURATION
                         File.Move(filepath, path);
                     }
                 }
+                else
+                    myStream.Close();
             }
         }
         #endregion
@@ -685,9 +685,8 @@ namespace CONFIGURATION
                 samplingtime = (int)(buffer[10] << 8 | buffer[11]);
                 triggertyle += ", Sampling Period(sec.)=" + samplingtime.ToString();
                 header += string.Format("{0},{1},0\r\n", samplingrate, samplingtime);
-                // Full scale is the two-byte value divided by 100 and truncated to an int. E.g.
-                // 31250 gives 312, not 312.5. The other layouts keep 312.5.
-                fullscale = (int)((buffer[13] << 8 | buffer[14]) / 100.0);
+                // Full scale is the two-byte value divided by 100. E.g. 31250 gives 312.5.
+                fullscale = (buffer[13] << 8 | buffer[14]) / 100.0;
             }
 
             #region 寫入TXT

@@ -419,7 +419,12 @@ namespace CONFIGURATION
             int progress = 0;
             while (progress < 100)
             {
-                ARCONN.AR_SdCard_DownloadFile(apisock, RDL.Foldername, RDL.Filename, "", "", ref progress);
+                // A failed start, such as a name the card no longer has, ends this file's download.
+                if (ARCONN.AR_SdCard_DownloadFile(apisock, RDL.Foldername, RDL.Filename, "", "", ref progress) < 0 && progress < 100)
+                {
+                    Set_RDL_UI("Download Error");
+                    return;
+                }
                 RDL.percent = progress;
                 if ((progress > 0) && (progress < 10))
                 {
@@ -429,7 +434,9 @@ namespace CONFIGURATION
                 {
                     Set_RDL_UI("Converting");
                     string myvol = string.Format("{0}\\{1}\\{2}", Application.StartupPath, RDL.Foldername, RDL.Filename);
-                    ConverAR2Docu(myvol);
+                    // Text files are kept as they came, as in the tree pass.
+                    if (RDL.Filename.IndexOf(".ar", StringComparison.OrdinalIgnoreCase) >= 0)
+                        ConverAR2Docu(myvol);
                 }
             }
         }
@@ -597,6 +604,7 @@ namespace CONFIGURATION
             int recv_len = 0;
             byte[] buf = new byte[32];
             int dttick = 0;
+            int emptycnt = 0;
             // Request Download Info.
             while (true)
             {
@@ -645,9 +653,9 @@ namespace CONFIGURATION
                 }
                 else
                 {
-                    // Only empty replies count toward giving up. RDL.errcnt is shared with the
-                    // chunk retry logic and is reset only when this loop breaks.
-                    if (RDL.errcnt++ >= 5)
+                    // Only empty replies count toward giving up, counted here alone: RDL.errcnt
+                    // belongs to the chunk retry logic and is reset when this loop breaks.
+                    if (emptycnt++ >= 5)
                     {
                         break;
                     }

@@ -32,80 +32,85 @@ namespace CONFIGURATION
                 {
                     SD.ConvertRun = false;
 
-                    foreach (TreeNode tn in SDInfo_TreeV.Nodes)
+                    // The tree and the options belong to the UI thread, so the pass over them runs
+                    // there.
+                    Invoke((MethodInvoker)delegate
                     {
-                        if (tn.Nodes.Count > 0)
+                        foreach (TreeNode tn in SDInfo_TreeV.Nodes)
                         {
-                            // A checked folder is removed as a whole only when the drive kind
-                            // matches the connection: a local path with no module connected, or
-                            // "Remote Drive" with a module. In any other case its children are
-                            // walked instead.
-                            if (tn.Checked && SD.Click_Delete)
+                            if (tn.Nodes.Count > 0)
                             {
-                                if (!IsModuleConnOK && SD.str_Drive != "Remote Drive")
+                                // A checked folder is removed as a whole only when the drive kind
+                                // matches the connection: a local path with no module connected, or
+                                // "Remote Drive" with a module. In any other case its children are
+                                // walked instead.
+                                if (tn.Checked && SD.Click_Delete)
                                 {
-                                    Directory.Delete(SD.str_Drive + tn.FullPath, true);
-                                }
-                                else if (IsModuleConnOK && SD.str_Drive == "Remote Drive")
-                                {
-                                    RemoteDeleteFileByTreeNode(tn);
+                                    if (!IsModuleConnOK && SD.str_Drive != "Remote Drive")
+                                    {
+                                        Directory.Delete(SD.str_Drive + tn.FullPath, true);
+                                    }
+                                    else if (IsModuleConnOK && SD.str_Drive == "Remote Drive")
+                                    {
+                                        RemoteDeleteFileByTreeNode(tn);
+                                    }
+                                    else
+                                        CheckNode(tn);
                                 }
                                 else
                                     CheckNode(tn);
                             }
-                            else
-                                CheckNode(tn);
-                        }
-                        else if ((tn.Checked == true) && (tn.Nodes.Count == 0))
-                        {
-                            string FilePath = tn.FullPath;
-                            if (IsModuleConnOK && SD.str_Drive == "Remote Drive")
+                            else if ((tn.Checked == true) && (tn.Nodes.Count == 0))
                             {
-                                // The ".ar" match is on the whole tree path, not only the
-                                // extension, so a folder name holding ".ar" also counts.
-                                if (FilePath.IndexOf(".ar", StringComparison.OrdinalIgnoreCase) >= 0)
+                                string FilePath = tn.FullPath;
+                                if (IsModuleConnOK && SD.str_Drive == "Remote Drive")
                                 {
-                                    if (SD.Click_Download)
+                                    // The ".ar" match is on the whole tree path, not only the
+                                    // extension, so a folder name holding ".ar" also counts.
+                                    if (FilePath.IndexOf(".ar", StringComparison.OrdinalIgnoreCase) >= 0)
                                     {
-                                        SetDownloadListFile(1, tn);
-                                    }
+                                        if (SD.Click_Download)
+                                        {
+                                            SetDownloadListFile(1, tn);
+                                        }
 
-                                    if (SD.Click_Delete)
+                                        if (SD.Click_Delete)
+                                        {
+                                            RemoteDeleteFileByTreeNode(tn);
+                                        }
+                                    }
+                                    else if (FilePath.IndexOf(".txt", StringComparison.OrdinalIgnoreCase) >= 0)
                                     {
-                                        RemoteDeleteFileByTreeNode(tn);
+                                        if (SD.Click_Download)
+                                        {
+                                            SetDownloadListFile(1, tn);
+                                        }
+
+                                        if (SD.Click_Delete)
+                                        {
+                                            RemoteDeleteFileByTreeNode(tn);
+                                        }
                                     }
                                 }
-                                else if (FilePath.IndexOf(".txt", StringComparison.OrdinalIgnoreCase) >= 0)
+                                else if (FilePath.IndexOf(".ar", StringComparison.OrdinalIgnoreCase) >= 0)
                                 {
+                                    string FileFullPath = SD.str_Drive + FilePath;
+
                                     if (SD.Click_Download)
                                     {
-                                        SetDownloadListFile(1, tn);
+                                        ConverAR2Docu(FileFullPath);
                                     }
 
+                                    // The local file is deleted after conversion, so when both flags
+                                    // are set the conversion reads it before it is gone.
                                     if (SD.Click_Delete)
                                     {
-                                        RemoteDeleteFileByTreeNode(tn);
+                                        File.Delete(FileFullPath);
                                     }
                                 }
                             }
-                            else if (FilePath.IndexOf(".ar", StringComparison.OrdinalIgnoreCase) >= 0)
-                            {
-                                string FileFullPath = SD.str_Drive + FilePath;
-
-                                if (SD.Click_Download)
-                                {
-                                    ConverAR2Docu(FileFullPath);
-                                }
-
-                                // The local file is deleted after conversion, so when both flags
-                                // are set the conversion reads it before it is gone.
-                                if (SD.Click_Delete)
-                                {
-                                    File.Delete(FileFullPath);
-                                }
-                            }
                         }
-                    }
+                    });
 
                     // Set even when no node was checked, so the waiting side always sees the pass
                     // end.
@@ -191,19 +196,24 @@ namespace CONFIGURATION
             int sd_folder_count = 0;
             if (ARLIB.ARCONN.AR_SdCard_GetFolderCount(apisock, ref sd_folder_count) < 0)
             {
+                Switch_LWIP_HANDLER(0);
                 SD.GetDriveFileInfoOK = true;
                 return;
             }
 
             if (!GetRemoteFileNum_New(folder_id - 1, ref findcount))
             {
+                Switch_LWIP_HANDLER(0);
                 SD.GetDriveFileInfoOK = true;
                 return;
             }
 
-            // This spins with no delay or limit until FILELIST_GET_READY returns true.
-            while (!FILELIST_GET_READY())
+            // FILELIST_GET_READY returns false after repeated empty replies, which ends the read.
+            if (!FILELIST_GET_READY())
             {
+                Switch_LWIP_HANDLER(0);
+                SD.GetDriveFileInfoOK = true;
+                return;
             }
 
             // Sized from the reported count; each GetRemoteFileName_New call fills from index 0,
@@ -215,12 +225,13 @@ namespace CONFIGURATION
             sumoffilecount = 0;
 
             Thread.Sleep(1000);
-            // If a batch returns zero files while retcount stays above zero, this loop never ends.
+            // A batch that returns zero files ends the read, as a failed one does.
             while (retcount > 0)
             {
                 int getfilecount = 0;
-                if (!GetRemoteFileName_New(sumoffilecount, ref filenameset, ref filesizeset, ref getfilecount))
+                if (!GetRemoteFileName_New(sumoffilecount, ref filenameset, ref filesizeset, ref getfilecount) || getfilecount == 0)
                 {
+                    Switch_LWIP_HANDLER(0);
                     SD.GetDriveFileInfoOK = true;
                     return;
                 }
@@ -238,8 +249,7 @@ namespace CONFIGURATION
                 g_LoadSDFileList = string.Format("{2}[{0}/{1}]", sumoffilecount, findcount, folder_alias);
             }
 
-            // The handler is switched back only on success; the early returns leave it switched to
-            // 1.
+            // The handler is switched back here and on every early return after it was switched to 1.
             Switch_LWIP_HANDLER(0);
             SD.GetDriveFileInfoOK = true;
         }
@@ -281,10 +291,14 @@ namespace CONFIGURATION
 
             // A pause before the first file-name request.
             Thread.Sleep(1000);
+            // The first call may only open the listing and return no names; a later empty batch
+            // ends the loop.
+            int emptybatches = 0;
             while (retcount > 0)
             {
                 int getfilecount = 0;
-                if (ARLIB.ARCONN.AR_SdCard_GetFileNames(apisock, folder_id - 1, sumoffilecount, ref getfilecount, ref filenameset, ref filesizeset) < 0)
+                if (ARLIB.ARCONN.AR_SdCard_GetFileNames(apisock, folder_id - 1, sumoffilecount, ref getfilecount, ref filenameset, ref filesizeset) < 0
+                    || (getfilecount == 0 && emptybatches++ > 0))
                 {
                     break;
                 }
@@ -332,13 +346,17 @@ namespace CONFIGURATION
 
 
             // Clearing checks keeps a pending download or delete pass from acting on nodes that
-            // are being rebuilt.
+            // are being rebuilt, the reloaded folder's files among them.
             foreach (TreeNode tn in SDInfo_TreeV.Nodes)
             {
                 if (tn.Checked)
                 {
                     tn.Checked = false;
                 }
+            }
+            foreach (TreeNode tn in SDInfo_TreeV.SelectedNode.Nodes)
+            {
+                tn.Checked = false;
             }
 
 

@@ -454,6 +454,7 @@ namespace CONFIGURATION
 
             if (!Get_DevStatus_New())
             {
+                ARCONN.AR_Connection_Release(apisock);
                 Set_Thread_UI("Connect Fail - 2", "R");
                 this.Cursor = Cursors.Default;
                 return;
@@ -461,6 +462,7 @@ namespace CONFIGURATION
 
             if (!Get_DevInfomation_New())
             {
+                ARCONN.AR_Connection_Release(apisock);
                 Set_Thread_UI("Connect Fail - 3", "R");
                 this.Cursor = Cursors.Default;
                 return;
