@@ -248,7 +248,30 @@ namespace Tests
                 Box(dialog, "IP_2_TB").Text = "7";
                 Driver.Click(dialog, "OK_BTN_Click");
                 Assert.Equal(DialogResult.OK, dialog.DialogResult);
+
+                // Pasted text that is no number, or more than a byte in a MAC box, is reset too.
+                Box(dialog, "IP_3_TB").Text = "10.0";
+                Box(dialog, "MAC_2_TB").Text = "1AB";
+                Assert.Equal(new[] { "0", "00" }, new[] { Box(dialog, "IP_3_TB").Text, Box(dialog, "MAC_2_TB").Text });
             }
+        }
+
+        // The worker ends: a search that found nothing leaves the row buttons off; a setting with
+        // no answer yet listens again, and ends in an error after ten seconds.
+        [Fact]
+        public void SearchOrSettingWithoutAnswer()
+        {
+            Driver.Call(form, "SET_UDP_UI", 0);
+            Driver.Set(form, "cmdstr", "LANNOTRA7188E,60");
+            Driver.Set(form, "time_start", Environment.TickCount - 5000);
+            Driver.Call(form, "BackgroundWorker1_RunWorkerCompleted", null, new RunWorkerCompletedEventArgs(null, null, true));
+            Assert.True(Control<Button>("Usearch_Btn").Enabled);
+            Assert.False(Control<Button>("RST_Btn").Enabled);
+
+            Driver.Set(form, "cmdstr", "LANNOTRA7188E,61,TO=00:0D:E0:00:00:05");
+            Driver.Set(form, "time_start", Environment.TickCount);
+            Driver.Call(form, "BackgroundWorker1_RunWorkerCompleted", null, new RunWorkerCompletedEventArgs(null, null, true));
+            Driver.Pump(() => Control<Label>("label2").Text == "Network Setting Error", 20000);
         }
     }
 }

@@ -151,10 +151,10 @@ namespace UDP_SEARCH {
          // An empty box is allowed during editing so the user can delete and retype. HasEmptyField
          // blocks it at OK.
          if(IP_1_TB.Text != "") {
-            // KeyPress lets only digits and control keys through, so the text is normally all
-            // digits here.
-            if(Convert.ToInt32(IP_1_TB.Text) < lowRange ||
-               Convert.ToInt32(IP_1_TB.Text) > highRange) {
+            // KeyPress lets only digits and control keys through, but pasted text may hold
+            // others; text that is no number is reset like one out of range.
+            if(!int.TryParse(IP_1_TB.Text, out int value) || value < lowRange ||
+               value > highRange) {
                // Assigning Text re-raises TextChanged inside this handler. The nested call sees
                // "0", which is in range, so the recursion stops after one level.
                IP_1_TB.Text = lowRange.ToString();
@@ -192,8 +192,8 @@ namespace UDP_SEARCH {
          byte highRange = 255;
 
          if(IP_2_TB.Text != "") {
-            if(Convert.ToInt32(IP_2_TB.Text) < lowRange ||
-               Convert.ToInt32(IP_2_TB.Text) > highRange) {
+            if(!int.TryParse(IP_2_TB.Text, out int value) || value < lowRange ||
+               value > highRange) {
                IP_2_TB.Text = lowRange.ToString();
                MessageBox.Show("Range: " + lowRange.ToString() + "~" + highRange.ToString());
             }
@@ -219,8 +219,8 @@ namespace UDP_SEARCH {
          byte highRange = 255;
 
          if(IP_3_TB.Text != "") {
-            if(Convert.ToInt32(IP_3_TB.Text) < lowRange ||
-               Convert.ToInt32(IP_3_TB.Text) > highRange) {
+            if(!int.TryParse(IP_3_TB.Text, out int value) || value < lowRange ||
+               value > highRange) {
                IP_3_TB.Text = lowRange.ToString();
                MessageBox.Show("Range: " + lowRange.ToString() + "~" + highRange.ToString());
             }
@@ -247,8 +247,8 @@ namespace UDP_SEARCH {
          byte highRange = 255;
 
          if(IP_4_TB.Text != "") {
-            if(Convert.ToInt32(IP_4_TB.Text) < lowRange ||
-               Convert.ToInt32(IP_4_TB.Text) > highRange) {
+            if(!int.TryParse(IP_4_TB.Text, out int value) || value < lowRange ||
+               value > highRange) {
                IP_4_TB.Text = lowRange.ToString();
                MessageBox.Show("Range: " + lowRange.ToString() + "~" + highRange.ToString());
             }
@@ -275,8 +275,8 @@ namespace UDP_SEARCH {
          byte highRange = 255;
 
          if(MK_1_TB.Text != "") {
-            if(Convert.ToInt32(MK_1_TB.Text) < lowRange ||
-               Convert.ToInt32(MK_1_TB.Text) > highRange) {
+            if(!int.TryParse(MK_1_TB.Text, out int value) || value < lowRange ||
+               value > highRange) {
                MK_1_TB.Text = lowRange.ToString();
                MessageBox.Show("Range: " + lowRange.ToString() + "~" + highRange.ToString());
             }
@@ -303,8 +303,8 @@ namespace UDP_SEARCH {
          byte highRange = 255;
 
          if(MK_2_TB.Text != "") {
-            if(Convert.ToInt32(MK_2_TB.Text) < lowRange ||
-               Convert.ToInt32(MK_2_TB.Text) > highRange) {
+            if(!int.TryParse(MK_2_TB.Text, out int value) || value < lowRange ||
+               value > highRange) {
                MK_2_TB.Text = lowRange.ToString();
                MessageBox.Show("Range: " + lowRange.ToString() + "~" + highRange.ToString());
             }
@@ -331,8 +331,8 @@ namespace UDP_SEARCH {
          byte highRange = 255;
 
          if(MK_3_TB.Text != "") {
-            if(Convert.ToInt32(MK_3_TB.Text) < lowRange ||
-               Convert.ToInt32(MK_3_TB.Text) > highRange) {
+            if(!int.TryParse(MK_3_TB.Text, out int value) || value < lowRange ||
+               value > highRange) {
                MK_3_TB.Text = lowRange.ToString();
                MessageBox.Show("Range: " + lowRange.ToString() + "~" + highRange.ToString());
             }
@@ -359,8 +359,8 @@ namespace UDP_SEARCH {
          byte highRange = 255;
 
          if(MK_4_TB.Text != "") {
-            if(Convert.ToInt32(MK_4_TB.Text) < lowRange ||
-               Convert.ToInt32(MK_4_TB.Text) > highRange) {
+            if(!int.TryParse(MK_4_TB.Text, out int value) || value < lowRange ||
+               value > highRange) {
                MK_4_TB.Text = lowRange.ToString();
                MessageBox.Show("Range: " + lowRange.ToString() + "~" + highRange.ToString());
             }
@@ -387,8 +387,8 @@ namespace UDP_SEARCH {
          byte highRange = 255;
 
          if(GW_1_TB.Text != "") {
-            if(Convert.ToInt32(GW_1_TB.Text) < lowRange ||
-               Convert.ToInt32(GW_1_TB.Text) > highRange) {
+            if(!int.TryParse(GW_1_TB.Text, out int value) || value < lowRange ||
+               value > highRange) {
                GW_1_TB.Text = lowRange.ToString();
                MessageBox.Show("Range: " + lowRange.ToString() + "~" + highRange.ToString());
             }
@@ -415,8 +415,8 @@ namespace UDP_SEARCH {
          byte highRange = 255;
 
          if(GW_2_TB.Text != "") {
-            if(Convert.ToInt32(GW_2_TB.Text) < lowRange ||
-               Convert.ToInt32(GW_2_TB.Text) > highRange) {
+            if(!int.TryParse(GW_2_TB.Text, out int value) || value < lowRange ||
+               value > highRange) {
                GW_2_TB.Text = lowRange.ToString();
                MessageBox.Show("Range: " + lowRange.ToString() + "~" + highRange.ToString());
             }
@@ -443,8 +443,8 @@ namespace UDP_SEARCH {
          byte highRange = 255;
 
          if(GW_3_TB.Text != "") {
-            if(Convert.ToInt32(GW_3_TB.Text) < lowRange ||
-               Convert.ToInt32(GW_3_TB.Text) > highRange) {
+            if(!int.TryParse(GW_3_TB.Text, out int value) || value < lowRange ||
+               value > highRange) {
                GW_3_TB.Text = lowRange.ToString();
                MessageBox.Show("Range: " + lowRange.ToString() + "~" + highRange.ToString());
             }
@@ -471,8 +471,8 @@ namespace UDP_SEARCH {
          byte highRange = 255;
 
          if(GW_4_TB.Text != "") {
-            if(Convert.ToInt32(GW_4_TB.Text) < lowRange ||
-               Convert.ToInt32(GW_4_TB.Text) > highRange) {
+            if(!int.TryParse(GW_4_TB.Text, out int value) || value < lowRange ||
+               value > highRange) {
                GW_4_TB.Text = lowRange.ToString();
                MessageBox.Show("Range: " + lowRange.ToString() + "~" + highRange.ToString());
             }
@@ -639,8 +639,16 @@ namespace UDP_SEARCH {
          this.SetMAC_CKB.Checked = true;
       }
 
+      /// <summary>
+      /// The six MAC boxes share this rule: the text must be one byte in hex, or it is reset to 00
+      /// and a message is shown, as the octet boxes do, since pasted text can hold anything.
+      /// </summary>
       private void MAC_1_TB_TextChanged(object sender, System.EventArgs e) {
-         
+         TextBox box = (TextBox)sender;
+         if(box.Text != "" && !byte.TryParse(box.Text, System.Globalization.NumberStyles.AllowHexSpecifier, null, out byte value)) {
+            box.Text = "00";
+            MessageBox.Show("Range: 00~FF");
+         }
       }
 
       /// <summary>
@@ -677,7 +685,7 @@ namespace UDP_SEARCH {
 
       private void MAC_2_TB_TextChanged(object sender, System.EventArgs e)
       {
-
+         MAC_1_TB_TextChanged(sender, e);
       }
 
       private void MAC_2_TB_KeyPress(object sender, KeyPressEventArgs e)
@@ -708,7 +716,7 @@ namespace UDP_SEARCH {
 
       private void MAC_3_TB_TextChanged(object sender, System.EventArgs e)
       {
-
+         MAC_1_TB_TextChanged(sender, e);
       }
 
       private void MAC_3_TB_KeyPress(object sender, KeyPressEventArgs e)
@@ -739,7 +747,7 @@ namespace UDP_SEARCH {
 
       private void MAC_4_TB_TextChanged(object sender, System.EventArgs e)
       {
-
+         MAC_1_TB_TextChanged(sender, e);
       }
 
       private void MAC_4_TB_KeyPress(object sender, KeyPressEventArgs e)
@@ -770,7 +778,7 @@ namespace UDP_SEARCH {
 
       private void MAC_5_TB_TextChanged(object sender, System.EventArgs e)
       {
-
+         MAC_1_TB_TextChanged(sender, e);
       }
 
       private void MAC_5_TB_KeyPress(object sender, KeyPressEventArgs e)
@@ -801,7 +809,7 @@ namespace UDP_SEARCH {
 
       private void MAC_6_TB_TextChanged(object sender, System.EventArgs e)
       {
-
+         MAC_1_TB_TextChanged(sender, e);
       }
 
       private void MAC_6_TB_KeyPress(object sender, KeyPressEventArgs e)

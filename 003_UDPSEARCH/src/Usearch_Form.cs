@@ -213,6 +213,7 @@ namespace UDP_SEARCH
                 if (max_Width < size.Width)
                     max_Width = (int)size.Width;
             }
+            g.Dispose();
             EthInterface_CB.DropDownWidth = EthInterface_CB.Width;
             if (EthInterface_CB.DropDownWidth < max_Width)
                 EthInterface_CB.DropDownWidth = max_Width;
@@ -378,6 +379,7 @@ namespace UDP_SEARCH
 
                 byte[] sendBytes = Encoding.Default.GetBytes(cmdstr);
                 uSend.Send(sendBytes, sendBytes.Length, brdEnd);
+                uSend.Close();
 
                 recvindex = 0;
                 time_start = Environment.TickCount;
@@ -433,7 +435,9 @@ namespace UDP_SEARCH
 
         private void BackgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (e.Cancelled)
+            // The buttons act on the selected row, so they come back only when the list has one;
+            // a search keeps them off until it ends.
+            if (e.Cancelled && USearch_DGV.Rows.Count > 0)
             {
                 SET_UDP_UI(1);
                 this.Cursor = Cursors.Default;
@@ -493,6 +497,11 @@ namespace UDP_SEARCH
                         this.Cursor = Cursors.Default;
                         Set_USearch_DGV();
                         label2.Text = string.Format("Network Setting OK !!");
+                    }
+                    else
+                    {
+                        // No answer yet: listen again until the ten seconds are up.
+                        BackgroundWorker1.RunWorkerAsync();
                     }
                 }
 
@@ -905,6 +914,7 @@ namespace UDP_SEARCH
                     }
                     usearch_send(cmdstr);
                 }
+                NWinbox.Dispose();
                 this.Cursor = Cursors.Default;
             }
         }
