@@ -364,7 +364,7 @@ namespace ARLIB
                 byte[] buf = new byte[8];
                 string retstr = "";
 
-                if (!Cmd_send_recv(_skt, false, 0xA001, 0, null, 0, ref buf, ref datalen))
+                if (!Cmd_send_recv(_skt, false, (ushort)ARConsts.Commands.GET_DEVICE_STATUS, 0, null, 0, ref buf, ref datalen))
                 {
                     return false;
                 }
@@ -804,7 +804,7 @@ namespace ARLIB
                     else if (tc / total_schedulecnt_pergroup == g)
                         writebuf[idx] = (byte)(tc % total_schedulecnt_pergroup);
                     else
-                        writebuf[idx] = (byte)(0);
+                        writebuf[idx] = 0;
 
                     ScedCount = writebuf[idx];
 
@@ -1015,7 +1015,7 @@ namespace ARLIB
             byte[] buf = new byte[64];
             string retstr = "";
 
-            if (!subfc.Cmd_send_recv(skt, false, 0xA012, 4, null, 0, ref buf, ref datalen))
+            if (!subfc.Cmd_send_recv(skt, false, (ushort)ARConsts.Commands.GET_DEVICE_INFO, 4, null, 0, ref buf, ref datalen))
             {
                 return ((int)ARStatusCode.ErrCommunication);
             }
@@ -1063,7 +1063,7 @@ namespace ARLIB
             byte[] buf = new byte[64];
             string retstr = "";
 
-            if (!subfc.Cmd_send_recv(skt, false, 0xA012, 5, null, 0, ref buf, ref datalen))
+            if (!subfc.Cmd_send_recv(skt, false, (ushort)ARConsts.Commands.GET_DEVICE_INFO, 5, null, 0, ref buf, ref datalen))
             {
                 return ((int)ARStatusCode.ErrCommunication);
             }
@@ -1107,7 +1107,7 @@ namespace ARLIB
             byte[] buf = new byte[64];
             string retstr = "";
 
-            if (!subfc.Cmd_send_recv(skt, false, 0xA012, 3, null, 0, ref buf, ref datalen))
+            if (!subfc.Cmd_send_recv(skt, false, (ushort)ARConsts.Commands.GET_DEVICE_INFO, 3, null, 0, ref buf, ref datalen))
             {
                 return ((int)ARStatusCode.ErrCommunication);
             }
@@ -1148,7 +1148,7 @@ namespace ARLIB
             byte[] buf = new byte[64];
             string retstr = "";
 
-            if (!subfc.Cmd_send_recv(skt, false, 0xA012, 2, null, 0, ref buf, ref datalen))
+            if (!subfc.Cmd_send_recv(skt, false, (ushort)ARConsts.Commands.GET_DEVICE_INFO, 2, null, 0, ref buf, ref datalen))
             {
                 return ((int)ARStatusCode.ErrCommunication);
             }
@@ -1191,7 +1191,7 @@ namespace ARLIB
 
             int Chcnt = 0;
 
-            if (!subfc.Cmd_send_recv(skt, false, 0xA012, 1, null, 0, ref buf, ref datalen))
+            if (!subfc.Cmd_send_recv(skt, false, (ushort)ARConsts.Commands.GET_DEVICE_INFO, 1, null, 0, ref buf, ref datalen))
             {
                 return ((int)ARStatusCode.ErrCommunication);
             }
@@ -1274,7 +1274,7 @@ namespace ARLIB
 
             int retval = (int)ARStatusCode.ErrCommunication;
 
-            if (!subfc.Cmd_send_recv(skt, false, 0xA001, 0, null, 0, ref buf, ref datalen))
+            if (!subfc.Cmd_send_recv(skt, false, (ushort)ARConsts.Commands.GET_DEVICE_STATUS, 0, null, 0, ref buf, ref datalen))
             {
                 return ((int)ARStatusCode.ErrCommunication);
             }
@@ -1356,7 +1356,7 @@ namespace ARLIB
 
             int retval = (int)ARStatusCode.ErrCommunication;
 
-            if (!subfc.Cmd_send_recv(skt, false, 0xA001, 0, null, 0, ref buf, ref datalen))
+            if (!subfc.Cmd_send_recv(skt, false, (ushort)ARConsts.Commands.GET_DEVICE_STATUS, 0, null, 0, ref buf, ref datalen))
             {
                 return ((int)ARStatusCode.ErrCommunication);
             }
@@ -1404,7 +1404,7 @@ namespace ARLIB
             // A zero battery reading stops calibration before the handler is opened.
             if (retval == -1) return -1;
 
-            retval = subfc.Switch_LWIP_HANDLER(skt, 1) ? 0 : -2;
+            retval = subfc.Switch_LWIP_HANDLER(skt, 1) ? 0 : (int)ARStatusCode.ErrCommunication;
             if (retval != 0) return retval;
 
             // send current time
@@ -1444,13 +1444,13 @@ namespace ARLIB
             }
 
             // The handler is closed even when the device did not answer "command ok".
-            retval = subfc.Switch_LWIP_HANDLER(skt, 0) ? 0 : -2;
+            retval = subfc.Switch_LWIP_HANDLER(skt, 0) ? 0 : (int)ARStatusCode.ErrCommunication;
             if (retval != 0) return retval;
 
             if (ret)
                 return 0;
             else
-                return -2;
+                return (int)ARStatusCode.ErrCommunication;
         }
 
         /// <summary>
@@ -1491,7 +1491,7 @@ namespace ARLIB
             if (ret)
                 return 0;
             else
-                return -2;
+                return (int)ARStatusCode.ErrCommunication;
         }
 
 
@@ -1534,7 +1534,7 @@ namespace ARLIB
             if (ret)
                 return 0;
             else
-                return -2;
+                return (int)ARStatusCode.ErrCommunication;
         }
         #endregion
 
@@ -1581,7 +1581,6 @@ namespace ARLIB
             //1			RecFile Overwrite		1		Byte		1		1			0: No 1:YES
             #endregion
 
-            bool ret = true;
             int datalen = 0;
             byte[] buf = new byte[50];
             string retstr = "";
@@ -1596,10 +1595,10 @@ namespace ARLIB
             idx = 2;
             // Byte 2 carries the setting and byte 3 is always 1. The command index selects
             // overwrite (1) or delete (2).
-            if (IsEnable) writebuf[idx] = (byte)1;
-            else if (!IsEnable) writebuf[idx] = (byte)0;
+            if (IsEnable) writebuf[idx] = 1;
+            else if (!IsEnable) writebuf[idx] = 0;
             idx = 3;
-            writebuf[idx] = (byte)1;
+            writebuf[idx] = 1;
 
             for (int i = 0; i < writelen - 1; i++)
                 writebuf[writelen - 1] ^= writebuf[i];
@@ -1612,8 +1611,7 @@ namespace ARLIB
             if (datalen > 0)
             {
                 retstr = System.Text.Encoding.Default.GetString(buf);
-                if (retstr.IndexOf("command ok", StringComparison.InvariantCultureIgnoreCase) != -1) ret = true;
-                else return ((int)ARStatusCode.ErrCommunication);
+                if (retstr.IndexOf("command ok", StringComparison.InvariantCultureIgnoreCase) == -1) return ((int)ARStatusCode.ErrCommunication);
             }
             else
                 return ((int)ARStatusCode.ErrCommunication);
@@ -1677,7 +1675,6 @@ namespace ARLIB
         /// </returns>
         public static int AR_SdCard_SetPrmFileDelete(Socket skt, bool IsEnable)
         {
-            bool ret = true;
             int datalen = 0;
             byte[] buf = new byte[50];
             string retstr = "";
@@ -1690,10 +1687,10 @@ namespace ARLIB
             writebuf[1] = (byte)(writelen & 0x00FF);
 
             idx = 2;
-            if (IsEnable) writebuf[idx] = (byte)1;
-            else if (!IsEnable) writebuf[idx] = (byte)0;
+            if (IsEnable) writebuf[idx] = 1;
+            else if (!IsEnable) writebuf[idx] = 0;
             idx = 3;
-            writebuf[idx] = (byte)1;
+            writebuf[idx] = 1;
 
             for (int i = 0; i < writelen - 1; i++)
                 writebuf[writelen - 1] ^= writebuf[i];
@@ -1705,8 +1702,7 @@ namespace ARLIB
             if (datalen > 0)
             {
                 retstr = System.Text.Encoding.Default.GetString(buf);
-                if (retstr.IndexOf("command ok", StringComparison.InvariantCultureIgnoreCase) != -1) ret = true;
-                else return ((int)ARStatusCode.ErrCommunication);
+                if (retstr.IndexOf("command ok", StringComparison.InvariantCultureIgnoreCase) == -1) return ((int)ARStatusCode.ErrCommunication);
             }
             else
                 return ((int)ARStatusCode.ErrCommunication);
@@ -1907,7 +1903,7 @@ namespace ARLIB
             // the next AR_SdCard_GetFileNames.
             FolderIndexBackUp = StartIndexBackUp = -1;
             
-            int retval = subfc.Switch_LWIP_HANDLER(skt, 1) ? 0 : -2;
+            int retval = subfc.Switch_LWIP_HANDLER(skt, 1) ? 0 : (int)ARStatusCode.ErrCommunication;
             if (retval != 0) return retval;
 
             bool ret = true;
@@ -1930,7 +1926,7 @@ namespace ARLIB
             */
             #endregion
 
-            if (!subfc.Cmd_send_recv(skt, true, 0xC010, 21862 /*0x5566*/, null, 0, ref buf, ref datalen))
+            if (!subfc.Cmd_send_recv(skt, true, 0xC010, 0x5566, null, 0, ref buf, ref datalen))
             {
                 return ((int)ARStatusCode.ErrCommunication);
             }
@@ -1963,7 +1959,7 @@ namespace ARLIB
             }
             else return ((int)ARStatusCode.ErrCommunication);
 
-            retval = subfc.Switch_LWIP_HANDLER(skt, 0) ? 0 : -2;
+            retval = subfc.Switch_LWIP_HANDLER(skt, 0) ? 0 : (int)ARStatusCode.ErrCommunication;
             if (retval != 0) return retval;
 
             return ret ? 0 : ((int)ARStatusCode.ErrCommunication);
@@ -1983,7 +1979,7 @@ namespace ARLIB
         {
             FolderIndexBackUp = StartIndexBackUp = -1;
 
-            int retval = subfc.Switch_LWIP_HANDLER(skt, 1) ? 0 : -2;
+            int retval = subfc.Switch_LWIP_HANDLER(skt, 1) ? 0 : (int)ARStatusCode.ErrCommunication;
             if (retval != 0) return retval;
 
             bool ret = true;
@@ -2041,7 +2037,7 @@ namespace ARLIB
             }
             else return ((int)ARStatusCode.ErrCommunication);
 
-            retval = subfc.Switch_LWIP_HANDLER(skt, 0) ? 0 : -2;
+            retval = subfc.Switch_LWIP_HANDLER(skt, 0) ? 0 : (int)ARStatusCode.ErrCommunication;
             if (retval != 0) return retval;
 
             return ret ? 0 : ((int)ARStatusCode.ErrCommunication);
@@ -2062,11 +2058,11 @@ namespace ARLIB
         {
             FolderIndexBackUp = StartIndexBackUp = -1;
 
-            int retval = subfc.Switch_LWIP_HANDLER(skt, 1) ? 0 : -2;
+            int retval = subfc.Switch_LWIP_HANDLER(skt, 1) ? 0 : (int)ARStatusCode.ErrCommunication;
             if (retval != 0) return retval;
 
             int dircnt = 0;
-            if (AR_SdCard_GetFolderCount(skt, ref dircnt) < 0) return -2;
+            if (AR_SdCard_GetFolderCount(skt, ref dircnt) < 0) return (int)ARStatusCode.ErrCommunication;
 
             // Length 0 means all folders. The count is clamped to folders after StartIndex, and
             // name must hold Length entries.
@@ -2080,11 +2076,11 @@ namespace ARLIB
             for (int i = 0; i < Length; i++)
             {
                 fn = "";
-                if (AR_SdCard_GetFolderName(skt, (StartIndex + i), ref fn) < 0) return -2;
+                if (AR_SdCard_GetFolderName(skt, (StartIndex + i), ref fn) < 0) return (int)ARStatusCode.ErrCommunication;
                 name[i] = fn;
             }
 
-            retval = subfc.Switch_LWIP_HANDLER(skt, 0) ? 0 : -2;
+            retval = subfc.Switch_LWIP_HANDLER(skt, 0) ? 0 : (int)ARStatusCode.ErrCommunication;
             if (retval != 0) return retval;
 
             return 0;
@@ -2104,7 +2100,7 @@ namespace ARLIB
         {
             FolderIndexBackUp = StartIndexBackUp = -1;
 
-            int retval = subfc.Switch_LWIP_HANDLER(skt, 1) ? 0 : -2;
+            int retval = subfc.Switch_LWIP_HANDLER(skt, 1) ? 0 : (int)ARStatusCode.ErrCommunication;
             if (retval != 0) return retval;
 
             bool ret = true;
@@ -2154,7 +2150,7 @@ namespace ARLIB
             }
             else return ((int)ARStatusCode.ErrCommunication);
 
-            retval = subfc.Switch_LWIP_HANDLER(skt, 0) ? 0 : -2;
+            retval = subfc.Switch_LWIP_HANDLER(skt, 0) ? 0 : (int)ARStatusCode.ErrCommunication;
             if (retval != 0) return retval;
 
             return ret ? 0 : ((int)ARStatusCode.ErrCommunication);
@@ -2180,15 +2176,15 @@ namespace ARLIB
             // returns 0 without filling the arrays.
             if (FolderIndexBackUp == -1 && StartIndexBackUp == -1)
             {
-                int retval = subfc.Switch_LWIP_HANDLER(skt, 1) ? 0 : -2;
+                int retval = subfc.Switch_LWIP_HANDLER(skt, 1) ? 0 : (int)ARStatusCode.ErrCommunication;
                 if (retval != 0) return retval;
 
                 int count = 0;
-                if (!subfc.StartFileList(skt, FolderIndex, ref count)) return -2;
+                if (!subfc.StartFileList(skt, FolderIndex, ref count)) return (int)ARStatusCode.ErrCommunication;
 
                 g_filecnt = count;
 
-                if (!subfc.WaitforFile(skt)) return -2;
+                if (!subfc.WaitforFile(skt)) return (int)ARStatusCode.ErrCommunication;
 
                 FolderIndexBackUp = FolderIndex;
                 StartIndexBackUp = StartIndex;
@@ -2274,7 +2270,7 @@ namespace ARLIB
             }
             catch (Exception)
             {
-                return -2;
+                return (int)ARStatusCode.ErrCommunication;
             }
 
             // Once the last file is delivered, the session ends. Backups are cleared and the
@@ -2284,7 +2280,7 @@ namespace ARLIB
                 FolderIndexBackUp = -1;
                 StartIndexBackUp = -1;
 
-                int retval = subfc.Switch_LWIP_HANDLER(skt, 0) ? 0 : -2;
+                int retval = subfc.Switch_LWIP_HANDLER(skt, 0) ? 0 : (int)ARStatusCode.ErrCommunication;
                 if (retval != 0) return retval;
             }
 
@@ -2304,7 +2300,7 @@ namespace ARLIB
         public static int AR_SdCard_DeleteFile(Socket skt, string FolderName, string FileName)
         {
             // Open TCP communication handler
-            int retval = subfc.Switch_LWIP_HANDLER(skt, 1) ? 0 : -2;
+            int retval = subfc.Switch_LWIP_HANDLER(skt, 1) ? 0 : (int)ARStatusCode.ErrCommunication;
             if (retval != 0) return retval;
 
             bool ret = true;
@@ -2358,7 +2354,7 @@ namespace ARLIB
                 ret = false;
 
             // Close TCP communication handler
-            retval = subfc.Switch_LWIP_HANDLER(skt, 0) ? 0 : -2;
+            retval = subfc.Switch_LWIP_HANDLER(skt, 0) ? 0 : (int)ARStatusCode.ErrCommunication;
             if (retval != 0) return retval;
 
             if (ret) return 0;
@@ -2397,16 +2393,16 @@ namespace ARLIB
                 DownloadProgress = 0;
 
                 // Open TCP communication handler
-                int retval = subfc.Switch_LWIP_HANDLER(skt, 1) ? 0 : -2;
+                int retval = subfc.Switch_LWIP_HANDLER(skt, 1) ? 0 : (int)ARStatusCode.ErrCommunication;
                 if (retval != 0) return retval;
 
                 // IoLogger folder name check
-                if (AR_SdCard_GetFolderCount(skt, ref g_dircnt) < 0) return -2;
+                if (AR_SdCard_GetFolderCount(skt, ref g_dircnt) < 0) return (int)ARStatusCode.ErrCommunication;
                 g_diridx = 0;
                 for (; g_diridx < g_dircnt; g_diridx++)
                 {
                     string fn = "";
-                    if (AR_SdCard_GetFolderName(skt, g_diridx, ref fn) < 0) return -2;
+                    if (AR_SdCard_GetFolderName(skt, g_diridx, ref fn) < 0) return (int)ARStatusCode.ErrCommunication;
                     // The folder chosen is the first device folder whose name occurs anywhere in
                     // FolderName, ignoring case. File lookup below uses the same containment rule.
                     if (FolderName.IndexOf(fn, StringComparison.OrdinalIgnoreCase) >= 0)
@@ -2414,7 +2410,7 @@ namespace ARLIB
                 }
 
                 // IoLogger filename check
-                if (AR_SdCard_GetFileCount(skt, g_diridx, ref g_filecnt) < 0) return -2;
+                if (AR_SdCard_GetFileCount(skt, g_diridx, ref g_filecnt) < 0) return (int)ARStatusCode.ErrCommunication;
                 Array.Clear(filenames, 0, filenames.Length);
                 Array.Clear(filesz, 0, filesz.Length);
                 // filenames and filesz are resized to the device file count, so filesz[g_fileidx]
@@ -2453,16 +2449,16 @@ namespace ARLIB
                     if (FileName.IndexOf(filenames[g_fileidx], StringComparison.OrdinalIgnoreCase) >= 0)
                         break;
                 }
-                if (g_fileidx == g_filecnt) return -2;
+                if (g_fileidx == g_filecnt) return (int)ARStatusCode.ErrCommunication;
 
                 // Packet Count Request
-                if (!subfc.SetDownloadFile(skt, g_diridx, g_fileidx, FolderName, FileName)) return -2;
+                if (!subfc.SetDownloadFile(skt, g_diridx, g_fileidx, FolderName, FileName)) return (int)ARStatusCode.ErrCommunication;
                 // WaitforFile returns false after repeated empty replies or failed commands.
-                if (!subfc.WaitforFile(skt)) return -2;
+                if (!subfc.WaitforFile(skt)) return (int)ARStatusCode.ErrCommunication;
 
                 // The packet count from the device is later used as the number of temporary chunks
                 // to join.
-                if (!subfc.DownloadPacketCount(skt, 1, ref totalpktcnt)) return -2;
+                if (!subfc.DownloadPacketCount(skt, 1, ref totalpktcnt)) return (int)ARStatusCode.ErrCommunication;
 
                 // launch tcp client for data
                 string ip = ((IPEndPoint)skt.RemoteEndPoint).Address.ToString();
@@ -2549,10 +2545,10 @@ namespace ARLIB
                 nowpktcnt = 0;
                 /////// Initialize values ////////
 
-                if (!subfc.DownloadPacketCount(skt, 0, ref totalpktcnt)) return -2;
+                if (!subfc.DownloadPacketCount(skt, 0, ref totalpktcnt)) return (int)ARStatusCode.ErrCommunication;
 
                 // Close TCP communication handler
-                int retval = subfc.Switch_LWIP_HANDLER(skt, 0) ? 0 : -2;
+                int retval = subfc.Switch_LWIP_HANDLER(skt, 0) ? 0 : (int)ARStatusCode.ErrCommunication;
                 if (retval != 0) return retval;
             }
 
@@ -2576,7 +2572,7 @@ namespace ARLIB
             // The channel count decides how many sensitivity words are read. It also decides
             // whether rate index 0 means 200 (fewer than 3 channels) or 125.
             int Chcnt = AR_Device_GetChannelCount(skt);
-            if (Chcnt < 0) return -2;
+            if (Chcnt < 0) return (int)ARStatusCode.ErrCommunication;
 
             bool ret = true;
             int datalen = 0;
@@ -2696,20 +2692,20 @@ namespace ARLIB
         public static int AR_TriggerMode_SetParameterCurrentMode(Socket skt, TriggerModeParameter Prm)
         {
             int Chcnt = AR_Device_GetChannelCount(skt);
-            if (Chcnt < 0) return -2;
+            if (Chcnt < 0) return (int)ARStatusCode.ErrCommunication;
 
             // Each setter reads the full current settings, changes only its own fields, and writes
             // everything back. Other settings keep their device values.
             TriggerModeParameter ModeSetting = new TriggerModeParameter(Chcnt);
 
             #region Check current setting 
-            if (AR_TriggerMode_GetParameters(skt, ref ModeSetting) < 0) return -2;
+            if (AR_TriggerMode_GetParameters(skt, ref ModeSetting) < 0) return (int)ARStatusCode.ErrCommunication;
 
             ModeSetting.CurrentMode = Prm.CurrentMode;
             #endregion
 
             // Save Setting
-            if (!subfc.SendDevSettings(skt, ModeSetting, Chcnt)) return -2;
+            if (!subfc.SendDevSettings(skt, ModeSetting, Chcnt)) return (int)ARStatusCode.ErrCommunication;
 
             return 0;
         }
@@ -2729,19 +2725,19 @@ namespace ARLIB
         public static int AR_TriggerMode_SetParameterPushBtn(Socket skt, TriggerModeParameter Prm)
         {
             int Chcnt = AR_Device_GetChannelCount(skt);
-            if (Chcnt < 0) return -2;
+            if (Chcnt < 0) return (int)ARStatusCode.ErrCommunication;
 
             TriggerModeParameter ModeSetting = new TriggerModeParameter(Chcnt);
 
             #region Check current setting 
-            if (AR_TriggerMode_GetParameters(skt, ref ModeSetting) < 0) return -2;
+            if (AR_TriggerMode_GetParameters(skt, ref ModeSetting) < 0) return (int)ARStatusCode.ErrCommunication;
 
             ModeSetting.PushBtn_SamplingRate = Prm.PushBtn_SamplingRate;
             ModeSetting.PushBtn_SamplingPeriod = Prm.PushBtn_SamplingPeriod;
             #endregion
 
             // Save Setting
-            if (!subfc.SendDevSettings(skt, ModeSetting, Chcnt)) return -2;
+            if (!subfc.SendDevSettings(skt, ModeSetting, Chcnt)) return (int)ARStatusCode.ErrCommunication;
 
             return 0;
         }
@@ -2760,19 +2756,19 @@ namespace ARLIB
         public static int AR_TriggerMode_SetParameterDI(Socket skt, TriggerModeParameter Prm)
         {
             int Chcnt = AR_Device_GetChannelCount(skt);
-            if (Chcnt < 0) return -2;
+            if (Chcnt < 0) return (int)ARStatusCode.ErrCommunication;
 
             TriggerModeParameter ModeSetting = new TriggerModeParameter(Chcnt);
 
             #region Check current setting 
-            if (AR_TriggerMode_GetParameters(skt, ref ModeSetting) < 0) return -2;
+            if (AR_TriggerMode_GetParameters(skt, ref ModeSetting) < 0) return (int)ARStatusCode.ErrCommunication;
 
             ModeSetting.DI_SamplingRate = Prm.DI_SamplingRate;
             ModeSetting.DI_SamplingPeriod = Prm.DI_SamplingPeriod;
             #endregion
 
             // Save Setting
-            if (!subfc.SendDevSettings(skt, ModeSetting, Chcnt)) return -2;
+            if (!subfc.SendDevSettings(skt, ModeSetting, Chcnt)) return (int)ARStatusCode.ErrCommunication;
 
             return 0;
         }
@@ -2792,19 +2788,19 @@ namespace ARLIB
         public static int AR_TriggerMode_SetParameterSensitivity(Socket skt, TriggerModeParameter Prm)
         {
             int Chcnt = AR_Device_GetChannelCount(skt);
-            if (Chcnt < 0) return -2;
+            if (Chcnt < 0) return (int)ARStatusCode.ErrCommunication;
 
             TriggerModeParameter ModeSetting = new TriggerModeParameter(Chcnt);
 
             #region Check current setting 
-            if (AR_TriggerMode_GetParameters(skt, ref ModeSetting) < 0) return -2;
+            if (AR_TriggerMode_GetParameters(skt, ref ModeSetting) < 0) return (int)ARStatusCode.ErrCommunication;
 
             for (int _ch = 0; _ch < Chcnt; _ch++)
                 ModeSetting.Sensitivity_ch[_ch] = Prm.Sensitivity_ch[_ch];
             #endregion
 
             // Save Setting
-            if (!subfc.SendDevSettings(skt, ModeSetting, Chcnt)) return -2;
+            if (!subfc.SendDevSettings(skt, ModeSetting, Chcnt)) return (int)ARStatusCode.ErrCommunication;
 
             return 0;
         }
@@ -2823,12 +2819,12 @@ namespace ARLIB
         public static int AR_TriggerMode_SetParameterSchedule(Socket skt, TriggerModeParameter Prm)
         {
             int Chcnt = AR_Device_GetChannelCount(skt);
-            if (Chcnt < 0) return -2;
+            if (Chcnt < 0) return (int)ARStatusCode.ErrCommunication;
 
             TriggerModeParameter ModeSetting = new TriggerModeParameter(Chcnt);
 
             #region Check current setting 
-            if (AR_TriggerMode_GetParameters(skt, ref ModeSetting) < 0) return -2;
+            if (AR_TriggerMode_GetParameters(skt, ref ModeSetting) < 0) return (int)ARStatusCode.ErrCommunication;
 
             ModeSetting.Schedule_Count = Prm.Schedule_Count;
             for (int idx = 0; idx < Prm.Schedule_Count; idx++)
@@ -2870,14 +2866,14 @@ namespace ARLIB
 
             for (int g = 0; g < Prm.Schedule_Count - 1; g++)
             {
-                int hour1 = (int)(ModeSetting.Schedule_Timehhss[g] / 100);
-                int minute1 = (int)(ModeSetting.Schedule_Timehhss[g] - hour1 * 100);
+                int hour1 = ModeSetting.Schedule_Timehhss[g] / 100;
+                int minute1 = ModeSetting.Schedule_Timehhss[g] - hour1 * 100;
                 // The value is parsed as hours:minutes on today's date, so only the difference
                 // within one day matters.
                 DateTime time1 = Convert.ToDateTime(string.Format("{0:D2}:{1:D2}", hour1, minute1));
 
-                int hour2 = (int)(ModeSetting.Schedule_Timehhss[g + 1] / 100);
-                int minute2 = (int)(ModeSetting.Schedule_Timehhss[g + 1] - hour2 * 100);
+                int hour2 = ModeSetting.Schedule_Timehhss[g + 1] / 100;
+                int minute2 = ModeSetting.Schedule_Timehhss[g + 1] - hour2 * 100;
                 DateTime time2 = Convert.ToDateTime(string.Format("{0:D2}:{1:D2}", hour2, minute2));
 
                 TimeSpan time;
@@ -2887,12 +2883,12 @@ namespace ARLIB
                     time = new TimeSpan(time2.Ticks - time1.Ticks);
 
                 if (time.TotalMinutes < standminute)
-                    return (-3);
+                    return (int)ARStatusCode.ErrParameter;
             }
             #endregion
 
             // Save Setting
-            if (!subfc.SendDevSettings(skt, ModeSetting, Chcnt)) return -2;
+            if (!subfc.SendDevSettings(skt, ModeSetting, Chcnt)) return (int)ARStatusCode.ErrCommunication;
 
             return 0;
         }
