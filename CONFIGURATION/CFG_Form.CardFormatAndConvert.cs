@@ -21,8 +21,8 @@ namespace CONFIGURATION
         #region SchedulerInformation
 
         /// <summary>
-        /// Older raw-command path for a remote format. Sends command 40963 and, if the reply
-        /// contains "command ok", polls command 40964 until the card reports a result. Returns true
+        /// Older raw-command path for a remote format. Sends command 0xA003 and, if the reply
+        /// contains "command ok", polls command 0xA004 until the card reports a result. Returns true
         /// only when the status byte reads 0.
         /// </summary>
         private bool SetRemoteFormat()
@@ -35,7 +35,7 @@ namespace CONFIGURATION
 
             // A reply is judged only by its text, so the same buffer is decoded as a string before
             // any status byte is read.
-            Cmd_send_recv(true, 40963, 0, null, 0, ref data, ref len);
+            Cmd_send_recv(true, 0xA003, 0, null, 0, ref data, ref len);
             if (len != 0)
             {
                 returnstatus = System.Text.Encoding.Default.GetString(data);
@@ -65,7 +65,7 @@ namespace CONFIGURATION
                         // Waits 5 seconds before each status request, so the first check comes 5 s
                         // after the format command.
                         Thread.Sleep(5000);
-                        Cmd_send_recv(true, 40964, 0, null, 0, ref data, ref len);
+                        Cmd_send_recv(true, 0xA004, 0, null, 0, ref data, ref len);
                         if (len != 0)
                         {
                             returnstatus = System.Text.Encoding.Default.GetString(data);
@@ -237,7 +237,7 @@ namespace CONFIGURATION
             int len = 0;
 
             byte[] data = new byte[16];
-            if (!Cmd_send_recv(false, 40967, 0, null, 0, ref data, ref len))
+            if (!Cmd_send_recv(false, 0xA007, 0, null, 0, ref data, ref len))
             {
                 ret = false;
             }
@@ -346,7 +346,7 @@ namespace CONFIGURATION
             for (int i = 0; i < (PacketLength - 1); i++)
                 Packet[PacketLength - 1] ^= Packet[i];
      
-            if (!Cmd_send_recv(true, 40968, 0, Packet, PacketLength, ref data, ref len))
+            if (!Cmd_send_recv(true, 0xA008, 0, Packet, PacketLength, ref data, ref len))
             {
                 ret = false;
             }
@@ -576,11 +576,11 @@ namespace CONFIGURATION
                 }
                 // The rate is big-endian across two bytes. With 2 channels a stored 125 is shown
                 // as 200.
-                samplingrate = (int)(buffer[7] << 8 | buffer[8]);
+                samplingrate = buffer[7] << 8 | buffer[8];
                 if (SampleRate == 2 && samplingrate == 125)
                     samplingrate = 200;
                 triggertyle += "Sampling Rate(kHZ)=" + samplingrate.ToString();
-                samplingtime = (int)(buffer[9]);
+                samplingtime = buffer[9];
                 triggertyle += ", Sampling Period(sec.)=" + samplingtime.ToString();
                 header += string.Format("{0},{1},0\r\n", samplingrate, samplingtime);
 
@@ -624,18 +624,18 @@ namespace CONFIGURATION
                     triggertyle += "DI Trigger, ";
                     header += "DI,";
                 }
-                samplingrate = (int)(buffer[4] << 8 | buffer[5]);
+                samplingrate = buffer[4] << 8 | buffer[5];
                 if (SampleRate == 2 && samplingrate == 125)
                     samplingrate = 200;
                 triggertyle += "Sampling Rate(kHZ)=" + samplingrate.ToString();
-                samplingtime = (int)(buffer[6]);
+                samplingtime = buffer[6];
                 triggertyle += ", Sampling Period(sec.)=" + samplingtime.ToString();
                 header += string.Format("{0},{1},0\r\n", samplingrate, samplingtime);
             }
             else
             {
                 // Third layout: byte 0 gives the header length, and the date moves to bytes 1–3.
-                idx = (int)buffer[0];
+                idx = buffer[0];
                 binlen = len - idx;      //count the binary length
                 returnstatus = Application.StartupPath + @"\" + (buffer[1] + 2000).ToString("D4") + buffer[2].ToString("D2")  + buffer[3].ToString("D2");
                 if (!Directory.Exists(returnstatus))
@@ -677,12 +677,12 @@ namespace CONFIGURATION
                     triggertyle += "DI Trigger, ";
                     header += "DI,";
                 }
-                samplingrate = (int)(buffer[8] << 8 | buffer[9]);
+                samplingrate = buffer[8] << 8 | buffer[9];
                 if (SampleRate == 2 && samplingrate == 125)
                     samplingrate = 200;
                 triggertyle += "Sampling Rate(kHZ)=" + samplingrate.ToString();
                 // In this layout the period is two big-endian bytes; in the others it is one byte.
-                samplingtime = (int)(buffer[10] << 8 | buffer[11]);
+                samplingtime = buffer[10] << 8 | buffer[11];
                 triggertyle += ", Sampling Period(sec.)=" + samplingtime.ToString();
                 header += string.Format("{0},{1},0\r\n", samplingrate, samplingtime);
                 // Full scale is the two-byte value divided by 100. E.g. 31250 gives 312.5.

@@ -625,7 +625,7 @@ namespace CONFIGURATION
                     // percentage of RDL.Size. For example, 0x00 0x00 0x80 0x00 with a Size of
                     // 65536 shows 50.00 %. A Size of zero gives a double division, so it shows
                     // Infinity or NaN rather than throwing.
-                    double dtpercent = (double)(((uint)((buf[1] << 24 & 0x0FF000000) | (buf[2] << 16 & 0x00FF0000) | (buf[3] << 8 & 0x0000FF00) | (buf[4] & 0x0FF))) * 100.0 / RDL.Size);
+                    double dtpercent = ((uint)((buf[1] << 24 & 0x0FF000000) | (buf[2] << 16 & 0x00FF0000) | (buf[3] << 8 & 0x0000FF00) | (buf[4] & 0x0FF))) * 100.0 / RDL.Size;
                     // dttick cycles 0→1→2→3→0, adding zero to three trailing dots so the status
                     // text visibly changes while the percentage stays the same.
                     if (dttick == 0)
@@ -845,7 +845,7 @@ namespace CONFIGURATION
                         // Mark Array flag.
                         RDL.RecvIdxList[rxindex32] = true;
                         // Fill Data.
-                        Array.Copy(recx, g_indexlen, RDL.databuffer, (UInt32)rxindex32 * ((UInt32)g_datalen), (cnt - g_indexlen));
+                        Array.Copy(recx, g_indexlen, RDL.databuffer, rxindex32 * ((UInt32)g_datalen), (cnt - g_indexlen));
 
                         // Receiving stops as soon as the final slot arrives, even if earlier slots
                         // are still missing. RunWorkerCompleted decides whether to accept the
@@ -887,7 +887,7 @@ namespace CONFIGURATION
                         // The percentage is based on whole chunks. For example, after 3 of 8
                         // chunks it is 37.5. It reaches exactly 100 only in the final branch,
                         // which is the value Timer2_Tick waits for.
-                        RDL.percent = (double)((RDL.FileCnt * 100.0) / RDL.TotalFileCnt);
+                        RDL.percent = (RDL.FileCnt * 100.0) / RDL.TotalFileCnt;
                         RDL.errcnt = 0;
                         Set_RDLWorker_UI(RDL.errcnt.ToString());
                         RDLWorker.RunWorkerAsync();
@@ -896,7 +896,7 @@ namespace CONFIGURATION
                     {
                         Switch_LWIP_HANDLER(0);
                         RDL_ConvertTmp2File(RDL.TotalFileCnt);
-                        RDL.percent = (double)((RDL.FileCnt * 100.0) / RDL.TotalFileCnt);
+                        RDL.percent = (RDL.FileCnt * 100.0) / RDL.TotalFileCnt;
                     }
                 }
                 else

@@ -27,7 +27,7 @@ namespace CONFIGURATION
             UInt16 ch = 9;//cnt=9,lrc=1
             byte[] sendBuffer = new byte[ch];
             int ptr = 0;
-            sendBuffer[ptr++] = (byte)((UInt16)(ch & 0xFF00) >> 8);
+            sendBuffer[ptr++] = (byte)((ch & 0xFF00) >> 8);
             sendBuffer[ptr++] = (byte)(ch & 0x00FF);
 
 

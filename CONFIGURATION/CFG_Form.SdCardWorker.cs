@@ -152,7 +152,7 @@ namespace CONFIGURATION
             for (; ; )
             {
                 // A failed call alone does not end the loop; only the empty-reply count does.
-                if (!Cmd_send_recv(false, 53250, 0, null, 0, ref recvbuf, ref ret_size))
+                if (!Cmd_send_recv(false, 0xD002, 0, null, 0, ref recvbuf, ref ret_size))
                     ret = false;
 
                 if (ret_size > 0)
@@ -363,7 +363,7 @@ namespace CONFIGURATION
             // Loading runs off the UI thread; completion is signalled through
             // SD.GetDriveFileInfoOK, and the wait cursor is not reset here.
             Thread thread1 = new Thread(new ParameterizedThreadStart(GetRemoteFileInfo_SingleFolder_New));
-            thread1.Start((object)(folder_id.ToString() + "," + folder_alias));
+            thread1.Start(folder_id.ToString() + "," + folder_alias);
         }
 
         #endregion

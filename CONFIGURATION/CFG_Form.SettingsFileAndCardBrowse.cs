@@ -251,9 +251,9 @@ namespace CONFIGURATION
             // A failed query or a card reporting no space leaves the labels as they were.
             if (ret < 0 || info.TotalSpace == 0) return;
 
-            int UsedSpace = (int)info.UsedSpace;
-            int TotalSpace = (int)info.TotalSpace;
-            int FreeSpace = (int)info.FreeSpace;
+            int UsedSpace = info.UsedSpace;
+            int TotalSpace = info.TotalSpace;
+            int FreeSpace = info.FreeSpace;
             // The multiply is done in long, so a large UsedSpace does not overflow.
             int p = (int)(UsedSpace * 100L / TotalSpace);
 
@@ -629,10 +629,10 @@ namespace CONFIGURATION
             int rcvIdx;
             UInt16 w_check;
 
-            // This uses the same command code as 0xC020 (49184), but with 0xE000 added to the
-            // index instead of 0xF000.
+            // This uses the same command code 0xC020 as GetRemoteFileNum, but with 0xE000 added to
+            // the index instead of 0xF000.
             w_check = (UInt16)(0xE000 + diridx);
-            if (Cmd_send_recv(true, 49184, w_check, null, 0, ref data, ref rcvLen) == false)
+            if (Cmd_send_recv(true, 0xC020, w_check, null, 0, ref data, ref rcvLen) == false)
             {
                 result = false;
             }
@@ -738,7 +738,7 @@ namespace CONFIGURATION
 
             try
             {
-                if (Cmd_send_recv(true, 49184, (UInt16)fileidx, null, 0, ref response, ref rcvLen) == false)
+                if (Cmd_send_recv(true, 0xC020, (UInt16)fileidx, null, 0, ref response, ref rcvLen) == false)
                 {
                     result = false;
                 }

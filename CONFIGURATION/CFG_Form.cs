@@ -291,11 +291,11 @@ namespace CONFIGURATION
             this.MsgtoolStripStatusLabel.Text = _str;
             // Only "R" and "B" (any case) change the colour; any other value keeps the current
             // colour.
-            if (_color.ToUpper() == "R".ToUpper())
+            if (_color.ToUpper() == "R")
             {
                 this.MsgtoolStripStatusLabel.ForeColor = Color.Red;
             }
-            else if (_color.ToUpper() == "B".ToUpper())
+            else if (_color.ToUpper() == "B")
             {
                 this.MsgtoolStripStatusLabel.ForeColor = Color.Blue;
             }
@@ -598,11 +598,9 @@ namespace CONFIGURATION
             hd.Index = cmd_index;
             // The header's Size carries the payload length so the device knows how many bytes
             // follow. With no payload it is 0 and only the header is sent.
-            hd.Size = (int)sbuflen;
+            hd.Size = sbuflen;
 
             byte[] tmpbuf = StructureToByteArray(hd);
-
-            string str;
 
             recvlen = Sock_send(tmpbuf, hdsize);
             if (recvlen != hdsize)
@@ -656,11 +654,9 @@ namespace CONFIGURATION
                 }
                 recv_buf_len = len;
                 recv_buf = new byte[len];
-                str = "Packet Recv Data => ";
                 for (int i = 0; i < len; i++)
                 {
                     recv_buf[i] = tmpbuf[i];
-                    str += string.Format("0x{0} ", recv_buf[i].ToString("X2"));
                 }
             }
 
@@ -977,7 +973,7 @@ namespace CONFIGURATION
                 // The value is big-endian and then divided by 100. For example, 0x7A 0x12 gives
                 // 31250, which becomes 312.5.
                 ushort lsb = (ushort)((recvbuf[idx] << 8 & 0xff00) | (recvbuf[idx + 1] & 0x00ff));
-                LSBVALUE = (double)(lsb / 100.0);
+                LSBVALUE = lsb / 100.0;
 
                 //MAC Address[6]
                 idx = 3;
