@@ -18,7 +18,7 @@ namespace CONFIGURATION
 {
     public partial class CFG_Form : Form
     {
-        #region SchedulerInformation
+        #region SD Card Operations
 
         /// <summary>
         /// Older raw-command path for a remote format. Sends command 0xA003 and, if the reply
@@ -522,10 +522,10 @@ namespace CONFIGURATION
         /// </summary>
         private string HEXToEU(Byte[] buffer, int len, ref string filename)
         {
-            int SampleRate = 1000;
+            int ChannelCount = 1000;
             int binlen = 0;
             int idx = 0;
-            string returnstatus = "";
+            string dayfolder = "";
             string header = "TriggerType,SamplingRate,DaqTime,Data\r\n";
             string triggertyle = "";
             int samplingrate = 0;
@@ -540,15 +540,15 @@ namespace CONFIGURATION
                 binlen = len - idx;
                 // Day folder from the first three header bytes, with the year offset by 2000. E.g.
                 // 24, 3, 7 gives "20240307".
-                returnstatus = Application.StartupPath + @"\" + (buffer[0] + 2000).ToString("D4") + buffer[1].ToString("D2")  + buffer[2].ToString("D2");
-                if (!Directory.Exists(returnstatus))
-                    Directory.CreateDirectory(returnstatus);
+                dayfolder = Application.StartupPath + @"\" + (buffer[0] + 2000).ToString("D4") + buffer[1].ToString("D2")  + buffer[2].ToString("D2");
+                if (!Directory.Exists(dayfolder))
+                    Directory.CreateDirectory(dayfolder);
                 
                 if (SD_XLS_CKB.Checked == false && SD_CSV_CKB.Checked == false && SD_TXT_CKB.Checked == false)
                 {
-                    return returnstatus;
+                    return dayfolder;
                 }
-                SampleRate = buffer[10];
+                ChannelCount = buffer[10];
                 if (buffer[6] == 1)
                 {
                     triggertyle += "Push Button Trigger, ";
@@ -577,7 +577,7 @@ namespace CONFIGURATION
                 // The rate is big-endian across two bytes. With 2 channels a stored 125 is shown
                 // as 200.
                 samplingrate = buffer[7] << 8 | buffer[8];
-                if (SampleRate == 2 && samplingrate == 125)
+                if (ChannelCount == 2 && samplingrate == 125)
                     samplingrate = 200;
                 triggertyle += "Sampling Rate(kHZ)=" + samplingrate.ToString();
                 samplingtime = buffer[9];
@@ -590,15 +590,15 @@ namespace CONFIGURATION
             {
                 idx = 8;
                 binlen = len - idx;
-                returnstatus = Application.StartupPath + @"\" + (buffer[0] + 2000).ToString("D4") + buffer[1].ToString("D2")  + buffer[2].ToString("D2");
-                if (!Directory.Exists(returnstatus))
-                    Directory.CreateDirectory(returnstatus);
+                dayfolder = Application.StartupPath + @"\" + (buffer[0] + 2000).ToString("D4") + buffer[1].ToString("D2")  + buffer[2].ToString("D2");
+                if (!Directory.Exists(dayfolder))
+                    Directory.CreateDirectory(dayfolder);
 
                 if (SD_XLS_CKB.Checked == false && SD_CSV_CKB.Checked == false && SD_TXT_CKB.Checked == false)
                 {
-                    return returnstatus;
+                    return dayfolder;
                 }
-                SampleRate = buffer[7];
+                ChannelCount = buffer[7];
                 if (buffer[3] == 1)
                 {
                     triggertyle += "Push Button Trigger, ";
@@ -625,7 +625,7 @@ namespace CONFIGURATION
                     header += "DI,";
                 }
                 samplingrate = buffer[4] << 8 | buffer[5];
-                if (SampleRate == 2 && samplingrate == 125)
+                if (ChannelCount == 2 && samplingrate == 125)
                     samplingrate = 200;
                 triggertyle += "Sampling Rate(kHZ)=" + samplingrate.ToString();
                 samplingtime = buffer[6];
@@ -637,20 +637,20 @@ namespace CONFIGURATION
                 // Third layout: byte 0 gives the header length, and the date moves to bytes 1–3.
                 idx = buffer[0];
                 binlen = len - idx;      //count the binary length
-                returnstatus = Application.StartupPath + @"\" + (buffer[1] + 2000).ToString("D4") + buffer[2].ToString("D2")  + buffer[3].ToString("D2");
-                if (!Directory.Exists(returnstatus))
-                    Directory.CreateDirectory(returnstatus);
+                dayfolder = Application.StartupPath + @"\" + (buffer[1] + 2000).ToString("D4") + buffer[2].ToString("D2")  + buffer[3].ToString("D2");
+                if (!Directory.Exists(dayfolder))
+                    Directory.CreateDirectory(dayfolder);
 
                 if (SD_XLS_CKB.Checked == false && SD_CSV_CKB.Checked == false && SD_TXT_CKB.Checked == false)
                 {
-                    return returnstatus;
+                    return dayfolder;
                 }
 
-                SampleRate = buffer[12];
+                ChannelCount = buffer[12];
                 // Values above 8 keep the channel count in the high nibble, e.g. 0x42 gives 4.
                 if (buffer[12] > 8)
                 {
-                    SampleRate = (buffer[12] >> 4) & 0x0F;
+                    ChannelCount = (buffer[12] >> 4) & 0x0F;
                 }
                 if (buffer[7] == 1)
                 {
@@ -678,7 +678,7 @@ namespace CONFIGURATION
                     header += "DI,";
                 }
                 samplingrate = buffer[8] << 8 | buffer[9];
-                if (SampleRate == 2 && samplingrate == 125)
+                if (ChannelCount == 2 && samplingrate == 125)
                     samplingrate = 200;
                 triggertyle += "Sampling Rate(kHZ)=" + samplingrate.ToString();
                 // In this layout the period is two big-endian bytes; in the others it is one byte.
@@ -732,36 +732,36 @@ namespace CONFIGURATION
             triggertyle += "\r\n==============================================================\r\n";
             // Bytes per sample frame, 2 bytes per channel: 8 for 4 channels, 4 for 2 channels.
             // Only these two counts get a frame size.
-            int twobit = 0;
-            if (SampleRate == 4)
+            int framelen = 0;
+            if (ChannelCount == 4)
             {
-                twobit = 8;
+                framelen = 8;
             }
-            else if (SampleRate == 2)
+            else if (ChannelCount == 2)
             {
-                twobit = 4;
+                framelen = 4;
             }
-            ushort[] CH1_B = new ushort[binlen / twobit];
-            ushort[] CH2_B = new ushort[binlen / twobit];
-            ushort[] CH3_B = new ushort[binlen / twobit];
-            ushort[] CH4_B = new ushort[binlen / twobit];
-            short[] CH1 = new short[binlen / twobit];
-            short[] CH2 = new short[binlen / twobit];
-            short[] CH3 = new short[binlen / twobit];
-            short[] CH4 = new short[binlen / twobit];
-            for (int cnt = 0; cnt < binlen / twobit; cnt++)
+            ushort[] CH1_B = new ushort[binlen / framelen];
+            ushort[] CH2_B = new ushort[binlen / framelen];
+            ushort[] CH3_B = new ushort[binlen / framelen];
+            ushort[] CH4_B = new ushort[binlen / framelen];
+            short[] CH1 = new short[binlen / framelen];
+            short[] CH2 = new short[binlen / framelen];
+            short[] CH3 = new short[binlen / framelen];
+            short[] CH4 = new short[binlen / framelen];
+            for (int cnt = 0; cnt < binlen / framelen; cnt++)
             {
                 // Samples are little-endian, unlike the big-endian header fields. E.g. bytes 0x10,
                 // 0x27 give 10000, and 10000 * 312.5 / 1000 = 3125.
-                CH1_B[cnt] = (ushort)(buffer[idx + cnt * twobit + 1] << 8 | buffer[idx + cnt * twobit]);
-                CH2_B[cnt] = (ushort)(buffer[idx + cnt * twobit + 3] << 8 | buffer[idx + cnt * twobit + 2]);
+                CH1_B[cnt] = (ushort)(buffer[idx + cnt * framelen + 1] << 8 | buffer[idx + cnt * framelen]);
+                CH2_B[cnt] = (ushort)(buffer[idx + cnt * framelen + 3] << 8 | buffer[idx + cnt * framelen + 2]);
                 // The scaled value is truncated to a short, so fractions are dropped.
                 CH1[cnt] = (short)(CH1_B[cnt] * fullscale / 1000);
                 CH2[cnt] = (short)(CH2_B[cnt] * fullscale / 1000);
-                if (SampleRate == 4)
+                if (ChannelCount == 4)
                 {
-                    CH3_B[cnt] = (ushort)(buffer[idx + cnt * twobit + 5] << 8 | buffer[idx + cnt * twobit + 4]);
-                    CH4_B[cnt] = (ushort)(buffer[idx + cnt * twobit + 7] << 8 | buffer[idx + cnt * twobit + 6]);
+                    CH3_B[cnt] = (ushort)(buffer[idx + cnt * framelen + 5] << 8 | buffer[idx + cnt * framelen + 4]);
+                    CH4_B[cnt] = (ushort)(buffer[idx + cnt * framelen + 7] << 8 | buffer[idx + cnt * framelen + 6]);
                     CH3[cnt] = (short)(CH3_B[cnt] * fullscale / 1000);
                     CH4[cnt] = (short)(CH4_B[cnt] * fullscale / 1000);
                 }
@@ -770,14 +770,14 @@ namespace CONFIGURATION
             {
                 // An existing output file is deleted and then created again, so re-converting
                 // replaces it.
-                String SaveTxtCH1 = returnstatus + @"\" + filename + "_CH1" + @".txt";
+                String SaveTxtCH1 = dayfolder + @"\" + filename + "_CH1" + @".txt";
                 if (File.Exists(SaveTxtCH1))
                 {
                     File.Delete(SaveTxtCH1);
                 }
                 FileStream myFileStreamtxtChanel1 = new FileStream(SaveTxtCH1, FileMode.Create);
                 StreamWriter myStreamWritertxt1 = new StreamWriter(myFileStreamtxtChanel1);
-                string SaveTxtCH2 = returnstatus + @"\" + filename + "_CH2" + @".txt";
+                string SaveTxtCH2 = dayfolder + @"\" + filename + "_CH2" + @".txt";
                 if (File.Exists(SaveTxtCH2))
                 {
                     File.Delete(SaveTxtCH2);
@@ -786,7 +786,7 @@ namespace CONFIGURATION
                 StreamWriter myStreamWritertxt2 = new StreamWriter(myFileStreamtxtChanel2);
                 myStreamWritertxt1.Write(triggertyle);
                 myStreamWritertxt2.Write(triggertyle);
-                for (int cnt = 0; cnt < binlen / twobit; cnt++)
+                for (int cnt = 0; cnt < binlen / framelen; cnt++)
                 {
                     myStreamWritertxt1.Write(CH1[cnt].ToString() + "\r\n");
                     myStreamWritertxt2.Write(CH2[cnt].ToString() + "\r\n");
@@ -796,16 +796,16 @@ namespace CONFIGURATION
                 myStreamWritertxt2.Close();
                 myFileStreamtxtChanel1.Dispose();
                 myFileStreamtxtChanel2.Dispose();
-                if (SampleRate == 4)
+                if (ChannelCount == 4)
                 {
-                    String SaveTxtCH3 = returnstatus + @"\" + filename + "_CH3" + @".txt";
+                    String SaveTxtCH3 = dayfolder + @"\" + filename + "_CH3" + @".txt";
                     if (File.Exists(SaveTxtCH3))
                     {
                         File.Delete(SaveTxtCH3);
                     }
                     FileStream myFileStreamtxtChanel3 = new FileStream(SaveTxtCH3, FileMode.Create);
                     StreamWriter myStreamWritertxt3 = new StreamWriter(myFileStreamtxtChanel3);
-                    String SaveTxtCH4 = returnstatus + @"\" + filename + "_CH4" + @".txt";
+                    String SaveTxtCH4 = dayfolder + @"\" + filename + "_CH4" + @".txt";
                     if (File.Exists(SaveTxtCH4))
                     {
                         File.Delete(SaveTxtCH4);
@@ -814,7 +814,7 @@ namespace CONFIGURATION
                     StreamWriter myStreamWritertxt4 = new StreamWriter(myFileStreamtxtChanel4);
                     myStreamWritertxt3.Write(triggertyle);
                     myStreamWritertxt4.Write(triggertyle);
-                    for (int cnt = 0; cnt < binlen / twobit; cnt++)
+                    for (int cnt = 0; cnt < binlen / framelen; cnt++)
                     {
                         myStreamWritertxt3.Write(CH3[cnt].ToString() + "\r\n");
                         myStreamWritertxt4.Write(CH4[cnt].ToString() + "\r\n");
@@ -854,14 +854,14 @@ namespace CONFIGURATION
                 // column, one block per column.
                 object[,] SaveToExcelCH1 = new object[1048576, 1];
                 object[,] SaveToExcelCH2 = new object[1048576, 1];
-                for (int cnt = 0; cnt < binlen / twobit; cnt++)
+                for (int cnt = 0; cnt < binlen / framelen; cnt++)
                 {
                     int t = (cnt / 1048576);
                     SaveToExcelCH1[cnt % 1048576, 0] = CH1[cnt];
                     SaveToExcelCH2[cnt % 1048576, 0] = CH2[cnt];
                     // A block is written when it is full or at the last sample. A final partial
                     // block leaves the rest of its cells empty.
-                    if ((cnt % 1048576 == 1048575) || (cnt == (binlen / twobit) - 1))
+                    if ((cnt % 1048576 == 1048575) || (cnt == (binlen / framelen) - 1))
                     {
                         excel.Range range3 = (excel.Range)SheetCH1.get_Range(SheetCH1.Cells[1, t + 1], SheetCH1.Cells[1, t + 1]).get_Resize(1048576, 1);
                         range3.Value2 = SaveToExcelCH1;
@@ -877,7 +877,7 @@ namespace CONFIGURATION
                     }
                 }
                 // CH3 + CH4 ---------------------------------------------------
-                if (SampleRate == 4)
+                if (ChannelCount == 4)
                 {
                     m_xlBook.Sheets.Add(System.Type.Missing, m_xlBook.Worksheets.get_Item(2), 1, System.Type.Missing);
                     SheetCH3 = (excel.Worksheet)m_xlBook.Worksheets.get_Item(3);
@@ -885,12 +885,12 @@ namespace CONFIGURATION
                     m_xlBook.Sheets.Add(System.Type.Missing, m_xlBook.Worksheets.get_Item(3), 1, System.Type.Missing);
                     SheetCH4 = (excel.Worksheet)m_xlBook.Worksheets.get_Item(4);
                     SheetCH4.Name = samplingrate.ToString() + "k_" + samplingtime.ToString() + "S_CH4";
-                    for (int cnt = 0; cnt < binlen / twobit; cnt++)
+                    for (int cnt = 0; cnt < binlen / framelen; cnt++)
                     {
                         int t = (cnt / 1048576);
                         SaveToExcelCH1[cnt % 1048576, 0] = CH3[cnt];
                         SaveToExcelCH2[cnt % 1048576, 0] = CH4[cnt];
-                        if ((cnt % 1048576 == 1048575) || (cnt == (binlen / twobit) - 1))
+                        if ((cnt % 1048576 == 1048575) || (cnt == (binlen / framelen) - 1))
                         {
                             excel.Range range3 = (excel.Range)SheetCH3.get_Range(SheetCH3.Cells[1, t + 1], SheetCH3.Cells[1, t + 1]).get_Resize(1048576, 1);
                             range3.Value2 = SaveToExcelCH1;
@@ -906,7 +906,7 @@ namespace CONFIGURATION
                 }
                 if (SD_XLS_CKB.Checked)
                 {
-                    String SaveExcelxls = returnstatus + @"\" + filename + @".xls";
+                    String SaveExcelxls = dayfolder + @"\" + filename + @".xls";
                     if (File.Exists(SaveExcelxls))
                     {
                         File.Delete(SaveExcelxls);
@@ -922,7 +922,7 @@ namespace CONFIGURATION
             #endregion
             if (SD_CSV_CKB.Checked)
             {
-                string SaveCsv1 = returnstatus + @"\" + filename + @"_CH1" + @".csv";
+                string SaveCsv1 = dayfolder + @"\" + filename + @"_CH1" + @".csv";
                 if (File.Exists(SaveCsv1))
                 {
                     File.Delete(SaveCsv1);
@@ -930,7 +930,7 @@ namespace CONFIGURATION
                 FileStream myFileStreamCh1 = new FileStream(SaveCsv1, FileMode.Create);
                 StreamWriter myStreamWriter1 = new StreamWriter(myFileStreamCh1);
 
-                string SaveCsv2 = returnstatus + @"\" + filename + @"_CH2" + @".csv";
+                string SaveCsv2 = dayfolder + @"\" + filename + @"_CH2" + @".csv";
                 if (File.Exists(SaveCsv2))
                 {
                     File.Delete(SaveCsv2);
@@ -939,7 +939,7 @@ namespace CONFIGURATION
                 StreamWriter myStreamWriter2 = new StreamWriter(myFileStreamCh2);
                 myStreamWriter1.Write(header);
                 myStreamWriter2.Write(header);
-                for (int cnt = 0; cnt < binlen / twobit; cnt++)
+                for (int cnt = 0; cnt < binlen / framelen; cnt++)
                 {
                     // Three leading commas put each value under the Data column of the header.
                     myStreamWriter1.Write(",,,"+ CH1[cnt].ToString() + "\r\n");
@@ -950,9 +950,9 @@ namespace CONFIGURATION
                 myStreamWriter2.Close();
                 myFileStreamCh1.Dispose();
                 myFileStreamCh2.Dispose();
-                if (SampleRate == 4)
+                if (ChannelCount == 4)
                 {
-                    string SaveCsv3 = returnstatus + @"\" + filename + @"_CH3" + @".csv";
+                    string SaveCsv3 = dayfolder + @"\" + filename + @"_CH3" + @".csv";
                     if (File.Exists(SaveCsv3))
                     {
                         File.Delete(SaveCsv3);
@@ -960,7 +960,7 @@ namespace CONFIGURATION
                     FileStream myFileStreamCh3 = new FileStream(SaveCsv3, FileMode.Create);
                     StreamWriter myStreamWriter3 = new StreamWriter(myFileStreamCh3);
 
-                    string SaveCsv4 = returnstatus + @"\" + filename + @"_CH4" + @".csv";
+                    string SaveCsv4 = dayfolder + @"\" + filename + @"_CH4" + @".csv";
                     if (File.Exists(SaveCsv4))
                     {
                         File.Delete(SaveCsv4);
@@ -969,7 +969,7 @@ namespace CONFIGURATION
                     StreamWriter myStreamWriter4 = new StreamWriter(myFileStreamCh4);
                     myStreamWriter3.Write(header);
                     myStreamWriter4.Write(header);
-                    for (int cnt = 0; cnt < binlen / twobit; cnt++)
+                    for (int cnt = 0; cnt < binlen / framelen; cnt++)
                     {
                         myStreamWriter3.Write(",,," + CH3[cnt].ToString() + "\r\n");
                         myStreamWriter4.Write(",,," + CH4[cnt].ToString() + "\r\n");
@@ -980,7 +980,7 @@ namespace CONFIGURATION
                     myFileStreamCh4.Dispose();
                 }
             }
-            return returnstatus;
+            return dayfolder;
         }
         #endregion
     }

@@ -118,13 +118,13 @@ namespace CONFIGURATION
 
             for (int i = 0; i < CountSchedule; i ++)
             {
-                // Schedule times are packed as hour*100 plus the second field. Example: 1435
+                // Schedule times are packed as hour*100 plus the minutes. Example: 1435
                 // becomes 14:35.
                 int hour = param.Schedule_Timehhss[i] / 100;
-                int second = param.Schedule_Timehhss[i] - (hour * 100);
+                int minute = param.Schedule_Timehhss[i] - (hour * 100);
                     
 
-                SCHTime[i].str_StartTime = string.Format("{0:D2}:{1:D2}", hour, second);
+                SCHTime[i].str_StartTime = string.Format("{0:D2}:{1:D2}", hour, minute);
                 SCHTime[i].StartTime = Convert.ToDateTime(SCHTime[i].str_StartTime);
                 SCHTime[i].DAQTime = param.Schedule_SamplingPeriod[i];
 
@@ -246,9 +246,9 @@ namespace CONFIGURATION
                     // Relies on the "HH:mm" format: characters 0 to 1 are hours and 3 to 4 are
                     // minutes.
                     int hour = Convert.ToInt32(SCHTime[i].str_StartTime.Substring(0,2));
-                    int second = Convert.ToInt32(SCHTime[i].str_StartTime.Substring(3, 2));
+                    int minute = Convert.ToInt32(SCHTime[i].str_StartTime.Substring(3, 2));
                     
-                    param.Schedule_Timehhss[i] = (ushort)((hour * 100) + second);
+                    param.Schedule_Timehhss[i] = (ushort)((hour * 100) + minute);
                 }
             }
             

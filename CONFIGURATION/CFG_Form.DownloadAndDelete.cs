@@ -1000,13 +1000,13 @@ namespace CONFIGURATION
                 //讀取暫存檔
                 for (int i = 0; i < filecnt; i++)
                 {
-                    string dir1 = Application.StartupPath + @"\artmpfile\" + RDL.Filename + "_" + i.ToString("D4") + ".artmp";
-                    FileStream fs1 = new FileStream(dir1, FileMode.Open);
+                    string tmpfile = Application.StartupPath + @"\artmpfile\" + RDL.Filename + "_" + i.ToString("D4") + ".artmp";
+                    FileStream fs1 = new FileStream(tmpfile, FileMode.Open);
                     BinaryReader br = new BinaryReader(fs1);
                     bw.Write(br.ReadBytes((int)fs1.Length));
                     br.Close();
                     fs1.Close();
-                    File.Delete(dir1);
+                    File.Delete(tmpfile);
                 }
                 bw.Close();
                 fs.Close();
@@ -1032,13 +1032,13 @@ namespace CONFIGURATION
                 //讀取暫存檔
                 for (int i = 0; i < filecnt; i++)
                 {
-                    string dir = Application.StartupPath + @"\artmpfile\" + RDL.Filename + "_" + i.ToString("D4") + ".artmp";
-                    FileStream fs1 = new FileStream(dir, FileMode.Open);
+                    string tmpfile = Application.StartupPath + @"\artmpfile\" + RDL.Filename + "_" + i.ToString("D4") + ".artmp";
+                    FileStream fs1 = new FileStream(tmpfile, FileMode.Open);
                     BinaryReader br = new BinaryReader(fs1);
                     bw.Write(br.ReadBytes((int)fs1.Length));
                     br.Close();
                     fs1.Close();
-                    File.Delete(dir);
+                    File.Delete(tmpfile);
                 }
                 bw.Close();
                 fs.Close();

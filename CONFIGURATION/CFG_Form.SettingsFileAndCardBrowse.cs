@@ -413,7 +413,7 @@ namespace CONFIGURATION
 
         private void GetDriveFileInfo()
         {
-            Boolean isRemote = false;
+            Boolean isRemovable = false;
             DriveInfo[] allDrives = DriveInfo.GetDrives();
             foreach (DriveInfo d in allDrives)
             {
@@ -422,7 +422,7 @@ namespace CONFIGURATION
                 // GetDriveFileInfoRun.
                 if ((d.Name.Substring(0, 1) == DriveSD_CB.Text.Substring(0, 1)) && (d.DriveType == DriveType.Removable))
                 {
-                    isRemote = true;
+                    isRemovable = true;
                     dtSD.Clear();
                     this.SD.dt_myid = 1;
                     this.SD.dt_dir = new DirectoryInfo(d.Name);
@@ -455,7 +455,7 @@ namespace CONFIGURATION
             }
             else
             {
-                if (isRemote == false)
+                if (isRemovable == false)
                 {
                     this.Cursor = System.Windows.Forms.Cursors.Default;
                 }
