@@ -293,7 +293,7 @@ namespace UDP_SEARCH
                 uClient = new System.Net.Sockets.Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
 
                 uClient.Bind(uIPEnd);
-                uIP = (EndPoint)uIPEnd;
+                uIP = uIPEnd;
 
                 uClient.ReceiveTimeout = 5000;
 
@@ -399,10 +399,10 @@ namespace UDP_SEARCH
             int bytes;
             byte[] revdbyte = new byte[1024];
 
-            int time_start = Environment.TickCount;
+            int worker_start = Environment.TickCount;
             int recvmark = Environment.TickCount;
 
-            while (Environment.TickCount < (time_start + 8000))
+            while (Environment.TickCount < (worker_start + 8000))
             {
                 try
                 {
